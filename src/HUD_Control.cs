@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using JalleTix_Social;
 
 public class HUD_Control : MonoBehaviour
 {

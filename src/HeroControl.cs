@@ -110,7 +110,7 @@ public class HeroControl : MonoBehaviour {
 		//Configure speeds, one per speed level
 		Speeds = new List<float>();
 
-		if(JalleTix_Manager.Instance.CurrentGameMode == JalleTix_Manager.GameModes.Career){
+		if(JalleTix_Manager.Instance.CurrentGameMode == JalleTix_Manager.GameModes.Classic){
 			if(JalleTix_Manager.Instance.showTutorial){
 				Speeds.Add(2.4f);
 			}
@@ -513,21 +513,21 @@ public class HeroControl : MonoBehaviour {
 		mFSM.FsmVariables.GetFsmFloat("CurrentScore").Value = mScore;
 
 		if(!JalleTix_SocialSystem.Instance.HasAchievement(JalleTix_SocialSystem.Instance.ACHIEVEMENTS_NiceWalk)){
-			if( mScore > 10000 && JalleTix_Manager.Instance.CurrentGameMode == JalleTix_Manager.GameModes.Career ){
+			if( mScore > 10000 && JalleTix_Manager.Instance.CurrentGameMode == JalleTix_Manager.GameModes.Classic ){
 				JalleTix_Manager.Instance.WinAchievement(JalleTix_SocialSystem.Instance.ACHIEVEMENTS_NiceWalk, 
 				                       				JalleTix_Manager.Instance.Localization.GetText("TrophyTitle01"));
 			}
 		}
 
 		if(!JalleTix_SocialSystem.Instance.HasAchievement(JalleTix_SocialSystem.Instance.ACHIEVEMENTS_ObstacleRace)){
-			if( mScore > 30000 && JalleTix_Manager.Instance.CurrentGameMode == JalleTix_Manager.GameModes.Career ){
+			if( mScore > 30000 && JalleTix_Manager.Instance.CurrentGameMode == JalleTix_Manager.GameModes.Classic ){
 				JalleTix_Manager.Instance.WinAchievement(JalleTix_SocialSystem.Instance.ACHIEVEMENTS_ObstacleRace,
 				                       				JalleTix_Manager.Instance.Localization.GetText("TrophyTitle02"));
 			}
 		}
 		
 		if(!JalleTix_SocialSystem.Instance.HasAchievement(JalleTix_SocialSystem.Instance.ACHIEVEMENTS_LongRun)){
-			if( mScore > 50000 && JalleTix_Manager.Instance.CurrentGameMode == JalleTix_Manager.GameModes.Career ){
+			if( mScore > 50000 && JalleTix_Manager.Instance.CurrentGameMode == JalleTix_Manager.GameModes.Classic ){
 				JalleTix_Manager.Instance.WinAchievement(JalleTix_SocialSystem.Instance.ACHIEVEMENTS_LongRun,
 				                       				JalleTix_Manager.Instance.Localization.GetText("TrophyTitle03"));
 			}
