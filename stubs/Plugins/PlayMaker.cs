@@ -1,9 +1,9 @@
 /*
  * Stand-in for the PlayMaker plugin, written from the game's calls. A PlayMakerFSM holds named
  * variables that its scene declares; Fsm.Event only logs the event, because the graphs that would
- * react to it are scene assets that are not here. A state's actions run as a state runs them:
- * the host calls Reset and sets the fields as the graph would, then StartAction enters the action
- * and updates it each frame until it finishes.
+ * react to it are scene assets that are not here. A state's actions run as a state runs them
+ * (the scene calls Reset and sets their fields as the graph would): the FSM enters the actions of
+ * its start state when it starts, and updates each action every frame until it finishes.
  */
 using System;
 using System.Collections.Generic;
@@ -14,6 +14,7 @@ public class PlayMakerFSM : MonoBehaviour
 {
 	public string FsmName = "FSM";
 	public FsmVariables FsmVariables = new FsmVariables();
+	public List<FsmStateAction> StartState = new List<FsmStateAction>();
 	[NonSerialized] Fsm mFsm;
 	[NonSerialized] List<FsmStateAction> running = new List<FsmStateAction>();
 
@@ -29,12 +30,14 @@ public class PlayMakerFSM : MonoBehaviour
 		}
 	}
 
-	public void StartAction(FsmStateAction action)
+	void Start()
 	{
-		action.Fsm = Fsm;
-		action.Finished = false;
-		running.Add(action);
-		action.OnEnter();
+		foreach (FsmStateAction action in StartState)
+		{
+			action.Fsm = Fsm;
+			running.Add(action);
+			action.OnEnter();
+		}
 	}
 
 	void Update()

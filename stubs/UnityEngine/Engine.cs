@@ -45,6 +45,7 @@ namespace UnityEngine
 		public static void Start(string scene)
 		{
 			Engine.LoadLevelNow(scene);
+			Engine.EndOfFrame();
 		}
 
 		public static void Step(float seconds)
@@ -580,7 +581,7 @@ namespace UnityEngine
 				}
 				else
 				{
-					args[0] = p.IsInstanceOfType(value) ? value : Convert.ChangeType(value, p, System.Globalization.CultureInfo.InvariantCulture);
+					args[0] = p.IsInstanceOfType(value) ? value : (p.IsEnum ? Enum.Parse(p, value.ToString()) : Convert.ChangeType(value, p, System.Globalization.CultureInfo.InvariantCulture));
 				}
 			}
 			try
@@ -774,16 +775,20 @@ namespace UnityEngine
 			}
 		}
 
-		static void EndOfFrame()
+		/// <summary>Destroys what is due and loads a pending level, until neither is left.</summary>
+		internal static void EndOfFrame()
 		{
-			do
+			bool busy = true;
+			while (busy)
 			{
+				busy = false;
 				foreach (PendingDestroy d in destroyQueue.ToArray())
 				{
 					if (d.time <= Time.time)
 					{
 						destroyQueue.Remove(d);
 						DestroyNow(d.target);
+						busy = true;
 					}
 				}
 				if (pendingLevel != null)
@@ -791,9 +796,9 @@ namespace UnityEngine
 					string level = pendingLevel;
 					pendingLevel = null;
 					LoadLevelNow(level);
+					busy = true;
 				}
 			}
-			while (pendingLevel != null);
 		}
 
 		internal static void LoadLevelNow(string name)
