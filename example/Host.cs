@@ -56,7 +56,7 @@ public class Host
 					EngineHost.PressMouse(Number(words[1]), Number(xy[0]));
 					break;
 				case "click":
-					UIControl control = Find(words[1]).GetComponent<UIControl>();
+					UIControl control = Find(line.Trim().Substring(6)).GetComponent<UIControl>();
 					POINTER_INFO tap = new POINTER_INFO();
 					tap.evt = control.whenToInvoke;
 					control.OnInput(tap);
@@ -82,8 +82,9 @@ public class Host
 					Show();
 					break;
 				case "pos":
-					Vector3 p = Find(words[1]).transform.position;
-					Console.WriteLine(words[1] + ": " + string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", p.x, p.y, p.z));
+					string name = line.Trim().Substring(4);
+					Vector3 p = Find(name).transform.position;
+					Console.WriteLine(name + ": " + string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", p.x, p.y, p.z));
 					break;
 				default:
 					Console.WriteLine("Unknown command: " + words[0]);

@@ -570,7 +570,7 @@ public class Patterns_Editor_Control : MonoBehaviour {
         }
         else
         {
-            lastFilename = filesInDir[filesInDir.Length - 3].Name;
+            lastFilename = System.Linq.Enumerable.Max(filesInDir, f => { int n; return int.TryParse(f.Name.Replace(".txt", string.Empty), out n) ? n : -1; }).ToString();
         }
 
         lastFilename = lastFilename.Replace(".txt", string.Empty);
