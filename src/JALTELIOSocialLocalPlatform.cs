@@ -224,7 +224,7 @@ public class JALTELIOSocialLocalPlatform : ISocialPlatform
 	public void DeleteAchievementsInmediatly(){
 		
 		foreach (IAchievement achievement in JalleTix_SocialSystem.Instance.mAchievementsList) {
-			PlayerPrefs.DeleteKey(PlatformName + Achievement_ID_KEY + achievement.id );
+			PlayerPrefs.DeleteKey(PlatformName + Achievement_ID_KEY + JalleTix_SocialSystem.Instance.AchievementsID_JALTELIOSocialLocal[achievement.id] );
         }
 		
 		Debug.LogWarning (PlatformName + "  Archivements was deleted.");
