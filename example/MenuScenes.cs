@@ -103,7 +103,7 @@ public static class MenuScenes
 		Rotator sun = Art.Obj("Sun", null).AddComponent<Rotator>();
 		sun.rot = new Vector3(0f, 0f, 1f);
 		sun.speed = 10f;
-		Art.Obj("TouchHint", null).AddComponent<DestroyOnPlatform>();
+		Art.Obj("TouchHint", null).AddComponent<DestroyOnPlatform>().Win = true;
 	}
 
 	/// <summary>The buy pop-up of the main menu and of the score screen.</summary>
