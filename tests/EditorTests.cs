@@ -1,9 +1,12 @@
 /*
  * Job 20: the pattern editor, driven as a level designer would. The camera sits at x 0 while
  * items are placed: screen (537.58, 141.09) is world (3, -13), (575.97, 160.29) is (5, -12),
- * (422.42, 141.09) is (-3, -13) and (480, 320) is (0, -3.68).
+ * (422.42, 141.09) is (-3, -13) and (480, 320) is (0, -3.68). The camera then follows the cursor,
+ * or the Horizontal axis at 9 units a second.
  */
 using System.Collections.Generic;
+using System.Globalization;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class EditorTests
@@ -38,6 +41,10 @@ public class EditorTests
 			Assert.Equal(32f, JalleTix_Manager.Instance.DeserializeFromXML("00").TotalWidth);
 
 			Assert.Contains("CursorXSphere: (28.00, -3.50, 0.00)", s.Run("key D", "run 2", "pos CursorXSphere"));
+			MatchCollection camera = Regex.Matches(s.Run("run 58", "pos Main Camera", "axis Horizontal 1", "run 60", "axis Horizontal 0", "run 30", "pos Main Camera"), @"Main Camera: \(([\d.]+)");
+			float followed = float.Parse(camera[0].Groups[1].Value, CultureInfo.InvariantCulture);
+			Assert.InRange(followed, 10f, 28f);
+			Assert.InRange(float.Parse(camera[1].Groups[1].Value, CultureInfo.InvariantCulture), followed + 8.9f, followed + 9.1f);
 			s.Run("click IncludeBA", "click IncludeLevel2", "type txt_SaveAs 05", "send Editor Click_SaveAs");
 			cPattern saved = JalleTix_Manager.Instance.DeserializeFromXML("05");
 			Assert.Equal("Platform_0 Cobra Platform_15 Platform_m15 Platform_0_RightBorder Platform_0_LeftBorder Platform_0_Sand WaterPit SpikeDownPlatform", Types(saved));
