@@ -24,7 +24,8 @@ public static class GameScene
 		Transform cam = camera.transform;
 
 		// Objects first; scripts below, in Start order.
-		GameObject hero = Art.Obj("HERO", null, new Vector3(2f, -13f, 0f));
+		// At the origin, so that its children sit on it; HeroMovement.Awake moves it to the spawn point.
+		GameObject hero = Art.Obj("HERO", null);
 		hero.AddComponent<CharacterController>();
 		hero.AddComponent<AudioSource>();
 		PlayMakerFSM fsm = hero.AddComponent<PlayMakerFSM>();
@@ -145,7 +146,6 @@ public static class GameScene
 
 		gameMusic.isSndFX = false;
 		gameMusic.PlayStartOneTime = true;
-		gameMusic.checkPlaying = true;
 		Pause(cam, follow, gameMusic);
 		TutorialTip(hud);
 		Progress(movement);
