@@ -92,6 +92,7 @@ public class HUD_Control : MonoBehaviour
 		JalleTix_Manager.Instance.showed_TutoScore = false;
 		JalleTix_Manager.Instance.showed_TutoObstacle = false;
 		JalleTix_Manager.Instance.showed_TutoTower = false;
+		JalleTix_Manager.Instance.showed_TutoStone = false;
 		
 		if(JalleTix_Manager.Instance.CurrentGameMode == JalleTix_Manager.GameModes.Classic)
 		{
