@@ -95,6 +95,7 @@ public static class GameScene
 		control.Stone_Destroy = stoneDestroy;
 		control.HeroShadow = shadow.transform;
 		control.mFSM = fsm;
+		control.MaxOffset = -0.1f;
 		control.Acelerations = new List<float>();
 		for (int i = 0; i < 40; i++)
 		{

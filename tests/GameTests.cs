@@ -196,8 +196,13 @@ public class GameTests
 			a = Pos(s, "HERO");
 			s.Run("run 60");
 			Near(2.5f, Pos(s, "HERO").x - a.x, 0.03f);
-			// Quicksand: with MaxOffset at its default 0.5 the sinking ends at once; no more jumps, the graph is told.
-			Assert.Contains("FSM on HERO: event ObstacleHitQuickSand", s.Run("send HERO QuicksandEnter", "run 1"));
+			// Quicksand sinks the sprite until its offset passes MaxOffset (-0.1, half a second); then no more jumps, the graph is told.
+			Transform heroSprite = Host.Find("HeroSprite").transform;
+			float top = heroSprite.localPosition.y;
+			s.Run("send HERO QuicksandEnter", "run 10");
+			Assert.True(heroSprite.localPosition.y < top - 0.1f);
+			Assert.Contains("FSM on HERO: event ObstacleHitQuickSand", s.Run("run 30"));
+			Near(top, heroSprite.localPosition.y, 0.001f);
 			s.Run("key Space");
 			Near(Ground, Peak(s, 20), 0.01f);
 		}
