@@ -11,9 +11,6 @@ public struct POINTER_INFO
 {
 	public enum INPUT_EVENT
 	{
-		NO_CHANGE,
-		PRESS,
-		RELEASE,
 		TAP
 	}
 
@@ -68,7 +65,6 @@ public class UIControl : MonoBehaviour
 	{
 		NORMAL,
 		OVER,
-		ACTIVE,
 		DISABLED
 	}
 

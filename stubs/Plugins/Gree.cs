@@ -38,6 +38,5 @@ namespace Gree.Unity.Controller
 {
 	public enum eNavScreen
 	{
-		Dashboard
 	}
 }

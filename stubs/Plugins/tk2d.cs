@@ -43,7 +43,6 @@ public class tk2dAnimatedSprite : tk2dSprite
 	public List<tk2dClip> clips = new List<tk2dClip>();
 	public AnimationCompleteDelegate animationCompleteDelegate;
 	int clipId = -1;
-	int frame;
 	float clipTime;
 	bool playing;
 
@@ -61,7 +60,6 @@ public class tk2dAnimatedSprite : tk2dSprite
 			playing = false;
 			return;
 		}
-		frame = 0;
 		clipTime = 0f;
 		playing = true;
 	}
@@ -73,7 +71,6 @@ public class tk2dAnimatedSprite : tk2dSprite
 
 	public void SetFrame(int currFrame)
 	{
-		frame = currFrame;
 		if (clipId >= 0)
 		{
 			clipTime = currFrame / clips[clipId].fps;
@@ -88,17 +85,10 @@ public class tk2dAnimatedSprite : tk2dSprite
 		}
 		tk2dClip clip = clips[clipId];
 		clipTime += Time.deltaTime;
-		frame = (int)(clipTime * clip.fps);
-		if (frame < clip.frames)
+		if (clip.loop || clipTime * clip.fps < clip.frames)
 		{
 			return;
 		}
-		if (clip.loop)
-		{
-			frame %= clip.frames;
-			return;
-		}
-		frame = clip.frames - 1;
 		playing = false;
 		if (animationCompleteDelegate != null)
 		{

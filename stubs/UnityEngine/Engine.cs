@@ -71,7 +71,6 @@ namespace UnityEngine
 
 		public static string PlayerPrefsFile
 		{
-			get { return PlayerPrefs.file; }
 			set { PlayerPrefs.Open(value); }
 		}
 

@@ -36,11 +36,6 @@ namespace UnityEngine
 			get { return mTransform; }
 		}
 
-		public GameObject gameObject
-		{
-			get { return this; }
-		}
-
 		public Renderer renderer
 		{
 			get { return GetComponent<Renderer>(); }

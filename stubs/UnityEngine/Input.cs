@@ -9,7 +9,6 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None,
 		Space,
 		Escape,
 		Delete,
@@ -22,10 +21,7 @@ namespace UnityEngine
 	public enum TouchPhase
 	{
 		Began,
-		Moved,
-		Stationary,
-		Ended,
-		Canceled
+		Ended
 	}
 
 	public struct Touch

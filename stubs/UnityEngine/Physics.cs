@@ -41,14 +41,12 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center = Vector3.zero;
 		public Vector3 size = Vector3.one;
 
 		internal override Bounds GetBounds()
 		{
-			Vector3 scale = transform.lossyScale;
-			Vector3 s = Vector3.Scale(size, scale);
-			return new Bounds(transform.position + Vector3.Scale(center, scale), new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)));
+			Vector3 s = Vector3.Scale(size, transform.lossyScale);
+			return new Bounds(transform.position, new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)));
 		}
 	}
 
@@ -62,10 +60,9 @@ namespace UnityEngine
 
 	public class CharacterController : Collider
 	{
-		public float radius = 0.5f;
-		public float height = 2f;
-		public Vector3 center = Vector3.zero;
-		public float stepOffset = 0.3f;
+		const float radius = 0.5f;
+		const float height = 2f;
+		const float stepOffset = 0.3f;
 		[NonSerialized] bool grounded;
 
 		public bool isGrounded
@@ -75,7 +72,7 @@ namespace UnityEngine
 
 		internal override Bounds GetBounds()
 		{
-			return new Bounds(transform.position + center, new Vector3(radius * 2f, height, radius * 2f));
+			return new Bounds(transform.position, new Vector3(radius * 2f, height, radius * 2f));
 		}
 
 		public CollisionFlags Move(Vector3 motion)
@@ -140,7 +137,7 @@ namespace UnityEngine
 					flags |= CollisionFlags.CollidedSides;
 				}
 			}
-			transform.position = p - center;
+			transform.position = p;
 			grounded = (flags & CollisionFlags.CollidedBelow) != 0;
 			foreach (ControllerColliderHit hit in hits)
 			{
@@ -168,7 +165,7 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public float distance;
+		internal float distance;
 		public Collider collider;
 	}
 

@@ -9,7 +9,6 @@ namespace UnityEngine.SocialPlatforms
 {
 	public enum UserState
 	{
-		Online,
 		Offline
 	}
 

@@ -54,7 +54,7 @@ namespace UnityEngine
 			}
 		}
 
-		public Transform root
+		internal Transform root
 		{
 			get { return mParent == null ? this : mParent.root; }
 		}
@@ -65,19 +65,13 @@ namespace UnityEngine
 			set { mLocalPosition = value; }
 		}
 
-		public Quaternion localRotation
-		{
-			get { return mLocalRotation; }
-			set { mLocalRotation = value; }
-		}
-
 		public Vector3 localScale
 		{
 			get { return mLocalScale; }
 			set { mLocalScale = value; }
 		}
 
-		public Vector3 lossyScale
+		internal Vector3 lossyScale
 		{
 			get { return mParent == null ? mLocalScale : Vector3.Scale(mParent.lossyScale, mLocalScale); }
 		}
