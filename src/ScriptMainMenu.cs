@@ -190,10 +190,10 @@ public class ScriptMainMenu : MonoBehaviour
 
 	public void BttFChange ()
 	{
-		if (tBttF.StateName== "ActiveF") {
+		if (tBttF.StateName== "UnactiveF") {
 			JalleTix_SocialSystem.Instance.JALTELIOFacebook.SetEnableByUser(false);
 			JalleTix_SocialSystem.Instance.JALTELIOFacebook.LogOut();
-		} else if (tBttF.StateName== "UnactiveF") {
+		} else if (tBttF.StateName== "ActiveF") {
 			JalleTix_SocialSystem.Instance.JALTELIOFacebook.SetEnableByUser(true);
 			JalleTix_SocialSystem.Instance.JALTELIOFacebook.Authenticate(mJALTELIOFacebookUser, Done_JALTELIOFacebook_Authenticate);
 		}
