@@ -23,7 +23,7 @@ public class MainMenuControl : MonoBehaviour
     void Start()
     {
         currentOverButton = 0;
-        LastScore.Text = "Last Score: " + ((int)PlayerPrefs.GetFloat("LastScore", 0)).ToString();
+        LastScore.Text = "Last Score: " + PlayerPrefs.GetInt("mLastScore", 0).ToString();
 
 
     }
