@@ -53,7 +53,7 @@ public static class GameScene
 		stoneDestroy.AddComponent<DesactivateOnAnimFinish>();
 		stoneDestroy.SetActiveRecursively(false);
 		GameObject spawn = Art.Obj("SpawnPoint", null, new Vector3(2f, -13f, 0f));
-		GameObject shadow = Art.Obj("HeroShadow", null);
+		GameObject shadow = Art.Obj("HeroShadow", hero.transform);
 		shadow.AddComponent<MeshRenderer>();
 
 		GameObject hudRoot = Art.Obj("HUD", null);
