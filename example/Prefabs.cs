@@ -73,7 +73,7 @@ public static class Prefabs
 		{
 			Register(Trigger(type, 1f, 1f, "Item"));
 		}
-		Resource(Patterns_Editor_Control.eType_StoneFragment).AddComponent<DestroyOnSegment>().DestroyInBA = true;
+		Resource(Patterns_Editor_Control.eType_StoneFragment).AddComponent<DestroyOnSegment>().DestroyInAB = true;
 
 		GameObject bonus = Trigger(Patterns_Editor_Control.eType_RandomBonusItem, 1f, 1f, "Item");
 		BonusRandomDirectlyNoHUD random = bonus.AddComponent<BonusRandomDirectlyNoHUD>();

@@ -29,10 +29,12 @@ public class EditorTests
 			Assert.Contains("txt_CurrentID: ID: 00", s.Run("run 1", "show"));
 			string items = s.Run("send Editor Click_Cobra", "mouse 537.58 141.09", "run 1", "pos Cobra(Clone)",
 				"mouse 537.58 141.09", "run 1", "mouse 575.97 160.29", "run 1", "pos Cobra(Clone)",
-				"send Editor Click_Idol", "mouse 422.42 141.09", "run 1", "mouse 422.42 141.09", "run 1", "key Delete", "run 2", "pos Idol(Clone)");
+				"send Editor Click_StoneFragment", "mouse 422.42 141.09", "run 2", "pos StoneFragmentItem(Clone)",
+				"mouse 422.42 141.09", "run 1", "key Delete", "run 2", "pos StoneFragmentItem(Clone)");
 			Assert.Contains("Cobra(Clone): (3.00, -13.00, -0.15)", items);
 			Assert.Contains("Cobra(Clone): (5.00, -12.00, -0.15)", items);
-			Assert.Contains("no active object named Idol(Clone)", items);
+			Assert.Contains("StoneFragmentItem(Clone): (-3.00, -13.00, -0.15)", items);
+			Assert.Contains("no active object named StoneFragmentItem(Clone)", items);
 
 			string floor = s.Run("send Editor Click_Platform0", "send Editor Click_Platform15", "send Editor Click_Platform_m15",
 				"send Editor Click_Hole", "send Editor Click_Platform0_Sand", "send Editor Click_WaterPit",

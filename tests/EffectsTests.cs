@@ -130,7 +130,7 @@ public class EffectsTests
 	}
 
 	[Fact]
-	public void DestroyOnSegmentRemovesStonesOnTheWayBack()
+	public void DestroyOnSegmentRemovesStonesOnTheWayToTheTower()
 	{
 		using (Session s = new Session("MainMenu"))
 		{
@@ -140,12 +140,11 @@ public class EffectsTests
 			JalleTix_Manager.Instance.GoFromAtoB = true;
 			GameObject ahead = (GameObject)UnityEngine.Object.Instantiate(stone, Vector3.one, Quaternion.identity);
 			s.Run("run 1");
-			Assert.True(back == null && ahead != null);
+			Assert.True(back != null && ahead == null);
 
-			JalleTix_Manager.Instance.GoFromAtoB = false;
-			ahead.SendMessage("ReStart");
+			back.SendMessage("ReStart");
 			s.Run("run 1");
-			Assert.True(ahead == null);
+			Assert.True(back == null);
 		}
 	}
 
