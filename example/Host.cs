@@ -169,7 +169,7 @@ public class Host
 		}
 	}
 
-	/// <summary>The level, time and time scale, then every active text, field, control and list.</summary>
+	/// <summary>The level, time and time scale, then every active text, field, control, list and sound.</summary>
 	static void Show()
 	{
 		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "level {0}  time {1:F2}  timeScale {2}", Application.loadedLevelName, Time.time, Time.timeScale));
@@ -217,6 +217,11 @@ public class Host
 					shown.Add(ItemText(item));
 				}
 				Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} [list {1:F2}]: {2}", go.name, list.ScrollPosition, string.Join(" | ", shown.ToArray())));
+			}
+			AudioSource sound = go.GetComponent<AudioSource>();
+			if (sound != null)
+			{
+				Console.WriteLine(go.name + " [sound]: " + (sound.isPlaying ? "playing" : "silent"));
 			}
 		}
 	}

@@ -107,6 +107,8 @@ public class GameTests
 			Assert.True(end >= hero.x + 25f);
 			Assert.Equal(new Vector3(75f, -7.5f, 1f), Pos(s, "GravelPitMan"));
 			Assert.Equal(70f, Pos(s, "ASegmentTrigger(Clone)").x);
+			// The gravel pit's three stone fragments lie on the hero's way.
+			Assert.Equal(3, Array.FindAll(EngineHost.SceneObjects, go => go.name == "StoneFragmentItem(Clone)" && go.active && go.transform.position.x > 56f && go.transform.position.x < 84f && go.transform.position.y < Ground + 1f).Length);
 			// Backgrounds at half the camera's pace around the next A (111.1 + 55.1) and B (559.1 + 55.1).
 			Near(83.1f + cam.x / 2f, Pos(s, "GravelPitBG").x, 0.1f);
 			Near(307.1f + cam.x / 2f, Pos(s, "TowerBG").x, 0.1f);
@@ -187,7 +189,9 @@ public class GameTests
 			// A mouse press in the air double-jumps: about 3.1 above the ground.
 			s.Run("key Space", "run 8", "mouse 480 320");
 			Near(Ground + 3.1f, Peak(s, 30), 0.1f);
-			Near(-14.87f + 0.3f, Pos(s, "HeroShadow").y, 0.01f);
+			Vector3 shadow = Pos(s, "HeroShadow");
+			Near(-14.87f + 0.3f, shadow.y, 0.01f);
+			Assert.Equal(Pos(s, "HERO").x, shadow.x);
 			s.Run("run 30");
 			Assert.Equal(1, Find<HeroMovement>().doubleJump_Counter);
 			// The speed-edit key raises this level's speed and stores it.
@@ -422,20 +426,21 @@ public class GameTests
 	{
 		using (Session s = new Session("MainGameLoop"))
 		{
-			AudioSource music = Host.Find("GameMusic").GetComponent<AudioSource>();
 			// Not in the first 2 s.
-			Assert.Contains("timeScale 1", s.Run("run 60", "key Escape", "run 2", "show"));
-			Assert.True(music.isPlaying);
 			string shown = s.Run("run 60", "key Escape", "run 2", "show");
+			Assert.Contains("timeScale 1", shown);
+			Assert.Contains("GameMusic [sound]: playing", shown);
+			shown = s.Run("run 60", "key Escape", "run 2", "show");
 			Assert.Contains("timeScale 0", shown);
 			Assert.Equal(Pos(s, "Main Camera"), Pos(s, "ButtonsRoot"));
-			Assert.False(music.isPlaying);
+			Assert.Contains("GameMusic [sound]: silent", shown);
 			// No jump while paused; the hero stands still.
 			Vector3 hero = Pos(s, "HERO");
 			s.Run("key Space", "run 30");
 			Assert.Equal(hero, Pos(s, "HERO"));
-			Assert.Contains("timeScale 0.5", s.Run("click ResumeBtt", "run 1", "show"));
-			Assert.True(music.isPlaying);
+			shown = s.Run("click ResumeBtt", "run 1", "show");
+			Assert.Contains("timeScale 0.5", shown);
+			Assert.Contains("GameMusic [sound]: playing", shown);
 			Assert.Contains("timeScale 0.5", s.Run("run 33", "show"));
 			Assert.Contains("timeScale 1", s.Run("run 4", "show"));
 			s.Run("key Space");

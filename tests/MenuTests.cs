@@ -150,21 +150,21 @@ public class MenuTests
 			Assert.Contains("MusicBtt [toggle]: Unactivated", shown);
 			Assert.Contains("SndFXBtt [toggle]: Activated", shown);
 			Assert.Contains("txtbtt_GC: Game Center: OFF", shown);
-			Assert.False(Music().isPlaying);
+			Assert.Contains("MusicMenus [sound]: silent", shown);
 
 			shown = s.Run("click MusicBtt", "click SndFXBtt", "click GameCenterBtt", "click OpenFeintBtt", "run 1", "show");
 			Assert.Contains("MusicBtt [toggle]: Activated", shown);
 			Assert.Contains("SndFXBtt [toggle]: Unactivated", shown);
 			Assert.Contains("txtbtt_GC: Game Center: ON", shown);
 			Assert.Contains("txtbtt_OF: OpenFeint: ON", shown);
-			Assert.True(Music().isPlaying);
+			Assert.Contains("MusicMenus [sound]: playing", shown);
 			Assert.False(UIManager.instance.EZGUI_SndFXEnabled);
 			Assert.Equal(new[] { 1, 0, 1, 1 }, new[] { "pMusicEnabled", "pSndFXEnabled", "JALTELIOGameCentermIsEnableByUser", "JALTELIOOpenFeintmIsEnableByUser" }.Select(k => PlayerPrefs.GetInt(k)));
 
 			shown = s.Run("click MusicBtt", "click SndFXBtt", "click GameCenterBtt", "run 1", "show");
 			Assert.Contains("MusicBtt [toggle]: Unactivated", shown);
 			Assert.Contains("txtbtt_GC: Game Center: OFF", shown);
-			Assert.False(Music().isPlaying);
+			Assert.Contains("MusicMenus [sound]: silent", shown);
 			Assert.True(UIManager.instance.EZGUI_SndFXEnabled);
 			Assert.Equal(0, PlayerPrefs.GetInt("pMusicEnabled"));
 			Assert.False(JalleTix_SocialSystem.Instance.JALTELIOGameCenter.IsEnableByUser());
@@ -302,11 +302,11 @@ public class MenuTests
 		{
 			string shown = s.Run("run 1", "send ModeMenu ButtonsLineDown", "show");
 			Assert.Contains("Mode1Btt [button OVER]", shown);
-			Assert.False(Host.Find("Mode1Btt").audio.isPlaying); // stopped at the end: no over sound
+			Assert.Contains("Mode1Btt [sound]: silent", shown); // stopped at the end: no over sound
 			shown = s.Run("click ModeForwardBtn", "run 1", "show");
 			Assert.Contains("Mode2Btt [button OVER]", shown);
 			Assert.Contains("Mode1Btt [button]", shown);
-			Assert.True(Host.Find("Mode2Btt").audio.isPlaying);
+			Assert.Contains("Mode2Btt [sound]: playing", shown);
 			shown = s.Run("click ModeForwardBtn", "click ModeForwardBtn", "click ModeForwardBtn", "run 1", "show");
 			Assert.Contains("ModeForwardBtn [button OVER]", shown);
 
