@@ -53,6 +53,7 @@ public class Menu_Options_Control : MonoBehaviour
         Buttons[1].Text = Mathf.RoundToInt(10.0f *
                             JalleTix_Manager.Instance.GetAudioVolume(JalleTix_Manager.AudioLayers.SoundFX)).ToString();
 
+        Buttons[2].Text = Languages[selectedLanguage];
     }
 
     public void ButtonsLineUp()

@@ -213,16 +213,12 @@ public class MenuTests
 	{
 		using (Session s = new Session("Options"))
 		{
-			Menu_Options_Control control = Host.Find("OptionsControl").GetComponent<Menu_Options_Control>();
-			System.Reflection.FieldInfo language = typeof(Menu_Options_Control).GetField("selectedLanguage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 			string shown = s.Run("run 1", "send OptionsControl ButtonsLineUp", "send OptionsControl ButtonsLineUp", "send OptionsControl ButtonsLineUp", "show");
-			Assert.Contains("Language [button OVER]", shown);
+			Assert.Contains("Language [button OVER]: es", shown);
 			Assert.Contains("SndVolume [button]: 8", shown);
 
-			s.Run("send OptionsControl ButtonsLineLeft", "run 25");
-			Assert.Equal(4, language.GetValue(control));
-			s.Run("send OptionsControl ButtonsLineRight", "run 25");
-			Assert.Equal(0, language.GetValue(control));
+			Assert.Contains("Language [button OVER]: ge", s.Run("send OptionsControl ButtonsLineLeft", "run 25", "show"));
+			Assert.Contains("Language [button OVER]: es", s.Run("send OptionsControl ButtonsLineRight", "run 25", "show"));
 
 			for (int i = 0; i < 3; i++)
 			{
