@@ -40,11 +40,11 @@ public class UnlockArchivementFX : MonoBehaviour
 		
 		}
 		
-		// The flag stays set for 4.5 s until DesShowing clears it, and the object is destroyed at
-		// 5 s.
+		// The flag stays set for 4.5 s until DesShowing clears it, and the object is destroyed when
+		// its slide-out ends: at 5 s, or at 11 s when it waited for another one.
+		Destroy(gameObject, JalleTix_Manager.Instance.showingArchi ? 11f : 5f);
 		JalleTix_Manager.Instance.showingArchi = true;
 		Invoke("DesShowing", 4.5f);
-		Destroy(gameObject, 5f);
 		
 		
 	}

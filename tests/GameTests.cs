@@ -389,10 +389,13 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job16_TwoMinutesWithoutAHitUnlockDeftOnce()
+	public void Job16_TwoMinutesWithoutAHitUnlockDeftOnceAndTheNextMessageWaitsItsTurn()
 	{
-		using (Session s = new Session("MainGameLoop"))
+		using (Session s = new Session("MainMenu"))
 		{
+			// 28 min played before: Long Distance Runner (30 min in all) comes 2 s after Deft.
+			PlayerPrefs.SetInt("SecondsPlayed", 1678);
+			s.Start("MainGameLoop");
 			Assert.DoesNotContain("ALCANZADO LOGRO", s.Run("run 7195"));
 			string log = s.Run("run 10");
 			Assert.Contains("JALTELIOSocialLocal_A_Deft progress: 100", log);
@@ -403,9 +406,16 @@ public class GameTests
 			Assert.True(message.localPosition.y < -8f);
 			s.Run("run 60");
 			Near(-6.8f, message.localPosition.y, 0.01f);
-			s.Run("run 210");
+			Assert.Contains("A_LongDistanceRunner progress: 100", s.Run("run 120"));
+			s.Run("run 90");
 			Assert.True(message.localPosition.y < -8f);
-			Assert.DoesNotContain("AchievementText", s.Run("run 30", "show"));
+			// The second waits below until the first has gone, then slides in and out the same way.
+			Assert.Contains("AchievementText: Long Distance Runner", s.Run("run 30", "show"));
+			message = Host.Find("UnlockArchivementMsn(Clone)").transform;
+			Assert.True(message.localPosition.y < -8f);
+			s.Run("run 240");
+			Near(-6.8f, message.localPosition.y, 0.01f);
+			Assert.DoesNotContain("AchievementText", s.Run("run 240", "show"));
 			Assert.DoesNotContain("ALCANZADO LOGRO", s.Run("run 600"));
 			Assert.Contains("Deft  Run 120 seconds without hitting an obstacle *", s.Run("load TrophiesMenu", "run 3", "show"));
 		}
