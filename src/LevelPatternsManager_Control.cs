@@ -295,19 +295,20 @@ public class LevelPatternsManager_Control : MonoBehaviour {
 	// For level testing
 	private void CreateLevelTest(string pID)
 	{
+		cPattern tP = JalleTix_Manager.Instance.DeserializeFromXML(pID);
 		for(int i = 0; i < 10; i++)
 		{
 			AddPatternForThisGame("ASegments");
 			
 			for(int k = 0; k < 6; k++)
 			{
-				AddPatternForThisGame( pID );
+				AddPatternForThisGameByPT( tP );
 			}
 			AddPatternForThisGame("BSegments");
 			
 			for(int j = 0; j < 4; j++)
 			{
-				AddPatternForThisGame( pID );
+				AddPatternForThisGameByPT( tP );
 			}
 		}
 	}
