@@ -607,6 +607,8 @@ public class Patterns_Editor_Control : MonoBehaviour {
     public void Click_TestAllPatternsByLevel()
     {
 
+        Click_Save();
+        JalleTix_Manager.Instance.lastIDForEditorTest = mCurrentPattern.ID;
         JalleTix_Manager.Instance.isTestFromEditor = true;
         JalleTix_Manager.Instance.isTestFromEditorByLevel = true;
         JalleTix_Manager.Instance.CurrentGameMode = JalleTix_Manager.GameModes.Bonus;

@@ -530,6 +530,16 @@ public class GameTests
 			Assert.Equal("ASegment 00 02 03 04 05 BSegment 01 06", string.Join(" ", ids.ToArray()));
 			string log = s.Run("send LevelManager EvaluateIfEditorORGame", "send LevelManager EvaluateIfEditorORGame");
 			Assert.True(log.IndexOf("FSM on HERO: event isEditorPatternTest") < log.IndexOf("FSM on HERO: event isNotEditorPatternTest"));
+
+			// Back in the editor, the pattern it held reopens; one laid out there, with an ID the
+			// library lacks, is the one that runs: two floor pieces and a cobra, 8 wide.
+			Assert.Contains("txt_CurrentID: ID: 00", s.Run("load PatternsEditor", "run 1", "show"));
+			s.Run("send Editor Click_Platform0", "send Editor Click_Platform0", "send Editor Click_Cobra", "mouse 537.58 141.09", "run 1",
+				"type txt_SaveAs 42", "send Editor Click_SaveAs", "send Editor Click_Test", "run 300");
+			Assert.Contains("txt_PatternID: ID: 42", s.Run("show"));
+			GameObject[] cobras = Array.FindAll(EngineHost.SceneObjects, go => go.name == "Cobra(Clone)" && go.active);
+			Assert.True(cobras.Length > 1);
+			Near(8f, cobras[1].transform.position.x - cobras[0].transform.position.x, 0.01f);
 		}
 	}
 }
