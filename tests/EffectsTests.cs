@@ -142,7 +142,7 @@ public class EffectsTests
 			s.Run("run 1");
 			Assert.True(back != null && ahead == null);
 
-			back.SendMessage("ReStart");
+			back.SendMessage("ReStart", SendMessageOptions.DontRequireReceiver);
 			s.Run("run 1");
 			Assert.True(back == null);
 		}

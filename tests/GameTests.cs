@@ -480,7 +480,7 @@ public class GameTests
 			Assert.Equal(score, PlayerPrefs.GetInt("LocalBestScore"));
 			Assert.Equal(score, PlayerPrefs.GetInt("mLastScore"));
 			Assert.DoesNotContain("NameField", s.Run("type NameField Bob", "click RegisterBtt", "run 1", "show"));
-			Assert.Equal("Bob", PlayerPrefs.GetString("NameRegistered"));
+			Assert.Equal("Bob", PlayerPrefs.GetString("NameRegistered", string.Empty));
 			// The buy button is hidden, as the bonus mode counts as bought; its pop-up opens and closes.
 			Assert.DoesNotContain("BuyBonusBtt", shown);
 			Assert.Contains("Buy_BuyBtt [button]: Buy", s.Run("send HUD Score_BuyBonusMode_Click", "run 1", "show"));

@@ -30,7 +30,6 @@ public sealed class Session : IDisposable
 	public string Start(string scene)
 	{
 		int from = output.GetStringBuilder().Length;
-		EngineHost.PlayerPrefsFile = Path.Combine(Folder, "PlayerPrefs.txt");
 		Host.Start(scene);
 		return output.ToString().Substring(from);
 	}

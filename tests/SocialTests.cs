@@ -27,7 +27,7 @@ public class SocialTests
 			Assert.Equal(1, Count(press, "VALE por un aviso de unlock: NiceWalk"));
 			Assert.Equal(1, Count(press, "VALE por un aviso de unlock: ProfessionalRunner"));
 			Assert.Equal("TestUserNameHere-JALTELIOSocialLocal_L_Classic-88888;TestUserNameHere-JALTELIOSocialLocal_L_Classic-88888;",
-				PlayerPrefs.GetString("JALTELIOSocialLocalScoresIDKEYJALTELIOSocialLocal_L_Classic"));
+				PlayerPrefs.GetString("JALTELIOSocialLocalScoresIDKEYJALTELIOSocialLocal_L_Classic", string.Empty));
 
 			string menus = s.Run("load MainMenu", "run 2", "show", "load TrophiesMenu", "run 2", "show");
 			Assert.Contains("[list 0.00]: 1 - TestUserName 89898 | 1 - TestUserName 89898 | 2 - TestUserName 89898 | 3 - TestUserName 88888 | 4 - TestUserName 88888 | 5 - QT 19569", menus);

@@ -73,7 +73,6 @@ public class UIControl : MonoBehaviour
 	public POINTER_INFO.INPUT_EVENT whenToInvoke = POINTER_INFO.INPUT_EVENT.TAP;
 	public float delay;
 	public AudioSource soundOnOver;
-	public AudioSource soundOnClick;
 	public string text = string.Empty;
 	public CONTROL_STATE controlState = CONTROL_STATE.NORMAL;
 
@@ -95,10 +94,6 @@ public class UIControl : MonoBehaviour
 			return;
 		}
 		Tapped();
-		if (soundOnClick != null && UIManager.instance.EZGUI_SndFXEnabled)
-		{
-			soundOnClick.PlayOneShot(soundOnClick.clip);
-		}
 		if (scriptWithMethodToInvoke != null && methodToInvoke != string.Empty)
 		{
 			scriptWithMethodToInvoke.Invoke(methodToInvoke, delay);

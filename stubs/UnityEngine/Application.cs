@@ -137,12 +137,11 @@ namespace UnityEngine
 
 	public static class PlayerPrefs
 	{
-		internal static string file = "PlayerPrefs.txt";
+		const string file = "PlayerPrefs.txt";
 		static Dictionary<string, object> values;
 
-		internal static void Open(string path)
+		internal static void Reset()
 		{
-			file = path;
 			values = null;
 		}
 
@@ -232,8 +231,6 @@ namespace UnityEngine
 		public static int GetInt(string key) { return Get(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
 		public static float GetFloat(string key) { return Get(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
-		public static string GetString(string key) { return Get(key, string.Empty); }
 		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 		public static void SetInt(string key, int value) { Set(key, value); }
 		public static void SetFloat(string key, float value) { Set(key, value); }

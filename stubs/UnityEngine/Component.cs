@@ -1,7 +1,7 @@
 /*
  * Stand-in for the engine's Component, Behaviour and MonoBehaviour: the shortcuts to the owner's
- * transform, renderer, audio and collider, enabled, SendMessage, Invoke and coroutines (the life
- * cycle itself is driven by Engine.cs).
+ * transform, renderer and audio, enabled (always: nothing turns one off), SendMessage, Invoke and
+ * coroutines (the life cycle itself is driven by Engine.cs).
  */
 using System;
 using System.Collections;
@@ -32,11 +32,6 @@ namespace UnityEngine
 			get { return mGameObject.audio; }
 		}
 
-		public Collider collider
-		{
-			get { return mGameObject.collider; }
-		}
-
 		public override string name
 		{
 			get { return mGameObject.name; }
@@ -46,7 +41,6 @@ namespace UnityEngine
 		public string tag
 		{
 			get { return mGameObject.tag; }
-			set { mGameObject.tag = value; }
 		}
 
 		public Component GetComponent(Type type)
@@ -59,11 +53,6 @@ namespace UnityEngine
 			return mGameObject.GetComponent<T>();
 		}
 
-		public T[] GetComponents<T>() where T : Component
-		{
-			return mGameObject.GetComponents<T>();
-		}
-
 		public T GetComponentInChildren<T>() where T : Component
 		{
 			return mGameObject.GetComponentInChildren<T>();
@@ -74,19 +63,9 @@ namespace UnityEngine
 			return mGameObject.GetComponentsInChildren<T>();
 		}
 
-		public void SendMessage(string methodName)
-		{
-			mGameObject.SendMessage(methodName);
-		}
-
 		public void SendMessage(string methodName, SendMessageOptions options)
 		{
 			mGameObject.SendMessage(methodName, options);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			mGameObject.SendMessage(methodName, value);
 		}
 
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -97,19 +76,9 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		bool mEnabled = true;
-
 		public bool enabled
 		{
-			get { return mEnabled; }
-			set
-			{
-				if (mEnabled != value)
-				{
-					mEnabled = value;
-					Engine.EnabledChanged(this);
-				}
-			}
+			get { return true; }
 		}
 	}
 
@@ -122,11 +91,6 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time)
 		{
 			Engine.invokes.Add(new Engine.PendingInvoke { owner = this, method = methodName, time = Time.time + time, frame = Time.frameCount });
-		}
-
-		public void CancelInvoke()
-		{
-			Engine.invokes.RemoveAll(i => i.owner == this);
 		}
 
 		public void CancelInvoke(string methodName)

@@ -3,7 +3,7 @@
  * order (Awake/OnEnable on creation, Start before the first Update, FixedUpdate every 0.02 s of
  * scaled time, Update, invokes and coroutines, LateUpdate, OnGUI, end of frame), the cloning done
  * by Instantiate, destruction and level loading. EngineHost is the small surface a host uses to
- * drive it: scene builders, prefabs, frames, input and the PlayerPrefs file.
+ * drive it: scene builders, prefabs, frames, input and a fresh start.
  */
 using System;
 using System.Collections;
@@ -69,11 +69,6 @@ namespace UnityEngine
 			Input.axes[axisName] = value;
 		}
 
-		public static string PlayerPrefsFile
-		{
-			set { PlayerPrefs.Open(value); }
-		}
-
 		public static bool QuitRequested
 		{
 			get { return Engine.quitRequested; }
@@ -84,7 +79,7 @@ namespace UnityEngine
 			get { return Engine.sceneObjects.ToArray(); }
 		}
 
-		/// <summary>Forgets every object, scene, prefab, pending call and input: a fresh player.</summary>
+		/// <summary>Forgets every object, scene, prefab, pending call, input and PlayerPrefs read: a fresh player.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in Engine.sceneObjects.ToArray())
@@ -110,6 +105,7 @@ namespace UnityEngine
 			Engine.loadedLevel = -1;
 			Time.Reset();
 			Input.Reset();
+			PlayerPrefs.Reset();
 		}
 	}
 
@@ -283,24 +279,6 @@ namespace UnityEngine
 				{
 					CallMessage(b, "OnDisable", null);
 				}
-			}
-		}
-
-		internal static void EnabledChanged(Behaviour behaviour)
-		{
-			MonoBehaviour b = behaviour as MonoBehaviour;
-			GameObject go = behaviour.gameObject;
-			if (b == null || go == null || go.isAsset || !go.active || building != null)
-			{
-				return;
-			}
-			if (!b.awoken)
-			{
-				Activate(go);
-			}
-			else
-			{
-				CallMessage(b, b.enabled ? "OnEnable" : "OnDisable", null);
 			}
 		}
 

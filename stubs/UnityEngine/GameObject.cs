@@ -20,10 +20,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -44,11 +40,6 @@ namespace UnityEngine
 		public AudioSource audio
 		{
 			get { return GetComponent<AudioSource>(); }
-		}
-
-		public Collider collider
-		{
-			get { return GetComponent<Collider>(); }
 		}
 
 		public bool active
@@ -157,11 +148,6 @@ namespace UnityEngine
 				}
 			}
 			return null;
-		}
-
-		public void SendMessage(string methodName)
-		{
-			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
 		}
 
 		public void SendMessage(string methodName, SendMessageOptions options)

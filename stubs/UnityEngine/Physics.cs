@@ -55,7 +55,6 @@ namespace UnityEngine
 		public Collider collider { get; internal set; }
 		public Vector3 normal { get; internal set; }
 		public Vector3 moveDirection { get; internal set; }
-		public Vector3 point { get; internal set; }
 	}
 
 	public class CharacterController : Collider
@@ -99,7 +98,7 @@ namespace UnityEngine
 					bool down = motion.y <= 0f;
 					p.y = down ? b.max.y + half.y : b.min.y - half.y;
 					flags |= down ? CollisionFlags.CollidedBelow : CollisionFlags.CollidedAbove;
-					hits.Add(Hit(c, new Vector3(0f, down ? 1f : -1f, 0f), motion, new Vector3(p.x, down ? b.max.y : b.min.y, p.z)));
+					hits.Add(Hit(c, new Vector3(0f, down ? 1f : -1f, 0f), motion));
 				}
 			}
 			for (int axis = 0; axis < 3; axis += 2)
@@ -127,12 +126,12 @@ namespace UnityEngine
 					if (axis == 0)
 					{
 						p.x = sign > 0 ? b.min.x - half.x : b.max.x + half.x;
-						hits.Add(Hit(c, new Vector3(-sign, 0f, 0f), motion, new Vector3(sign > 0 ? b.min.x : b.max.x, p.y, p.z)));
+						hits.Add(Hit(c, new Vector3(-sign, 0f, 0f), motion));
 					}
 					else
 					{
 						p.z = sign > 0 ? b.min.z - half.z : b.max.z + half.z;
-						hits.Add(Hit(c, new Vector3(0f, 0f, -sign), motion, p));
+						hits.Add(Hit(c, new Vector3(0f, 0f, -sign), motion));
 					}
 					flags |= CollisionFlags.CollidedSides;
 				}
@@ -146,9 +145,9 @@ namespace UnityEngine
 			return flags;
 		}
 
-		static ControllerColliderHit Hit(Collider c, Vector3 normal, Vector3 motion, Vector3 point)
+		static ControllerColliderHit Hit(Collider c, Vector3 normal, Vector3 motion)
 		{
-			return new ControllerColliderHit { collider = c, normal = normal, moveDirection = motion.normalized, point = point };
+			return new ControllerColliderHit { collider = c, normal = normal, moveDirection = motion.normalized };
 		}
 
 		static bool Overlaps(Vector3 p, Vector3 half, Bounds b)
