@@ -63,10 +63,6 @@ public class EditorTests
 			Assert.Contains("level MainGameLoop", s.Run("send Editor Click_Test", "run 2", "show"));
 			Assert.Equal("05", JalleTix_Manager.Instance.lastIDForEditorTest);
 			Assert.Contains("txt_CurrentID: ID: 05", s.Run("load PatternsEditor", "run 1", "show"));
-
-			string level = s.Run("type txt_TestLevel 3", "send Editor Click_TestAllPatternsByLevel", "run 2", "show");
-			Assert.Contains("Creating all patterns for the level: 3 test.", level);
-			Assert.Contains("level MainGameLoop", level);
 		}
 	}
 

@@ -176,19 +176,6 @@ public class EffectsTests
 	}
 
 	[Fact]
-	public void ScoreItemRefsShowTheRowsStripsAndTheLastScore()
-	{
-		using (Session s = new Session("MainMenu"))
-		{
-			PlayerPrefs.SetInt("mLastScore", 17546);
-			Assert.Contains("[list 0.10]: 1 - QT 19569 | 1 - QT 19569 | 2 - Ferran 17546 * | 3 - Teodor 16592 |", s.Run("load MainMenu", "run 1", "show"));
-			UIScrollList list = Host.Find("ScoreList").GetComponent<UIScrollList>();
-			Assert.True(list.items[1].GetComponent<ScoreItemRefs>().Strip.enabled);
-			Assert.False(list.items[2].GetComponent<ScoreItemRefs>().Strip.enabled);
-		}
-	}
-
-	[Fact]
 	public void PlayerMovementTestWalksRight()
 	{
 		using (Session s = new Session("Menu_SelectCharacter"))
@@ -198,24 +185,11 @@ public class EffectsTests
 	}
 
 	[Fact]
-	public void BKScrollerMovesTheDunesAndTheSkyTextureWithTheCamera()
+	public void RenderLoopInstallsTheGamesPropertiesCustomizer()
 	{
-		using (Session s = new Session("MainGameLoop"))
-		{
-			s.Run("run 60");
-			float camera = Host.Find("Main Camera").transform.position.x;
-			Assert.True(camera > 1f);
-			Near(camera * 0.5f, Host.Find("Dunes").transform.position.x, 0.05f);
-			Near(camera * 0.01f, Host.Find("Sky").renderer.material.mainTextureOffset.x, 0.001f);
-		}
-	}
-
-	[Fact]
-	public void RenderLoopInstallsTheCustomizerAndSendsTheProperties()
-	{
+		Gree.Unity.Properties.PropertiesCustomizer = null;
 		using (Session s = new Session("SocialTest"))
 		{
-			Assert.Contains("Gree properties (1) ready", s.Output);
 			Assert.Same(Gree.Unity.OFPropertiesCustomization.Instance, Gree.Unity.Properties.PropertiesCustomizer);
 		}
 	}

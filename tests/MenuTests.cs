@@ -105,6 +105,10 @@ public class MenuTests
 			Assert.Equal("21 - LONGER 987", board[21]);
 			Assert.Single(board, "3 - Ferran 17546");
 			Assert.StartsWith("ScoreList [list 0.10]", Line(shown, "ScoreList"));
+			// Every other row has its strip.
+			UIScrollList list = Host.Find("ScoreList").GetComponent<UIScrollList>();
+			Assert.True(list.items[1].GetComponent<ScoreItemRefs>().Strip.enabled);
+			Assert.False(list.items[2].GetComponent<ScoreItemRefs>().Strip.enabled);
 		}
 	}
 
