@@ -570,7 +570,16 @@ public class Patterns_Editor_Control : MonoBehaviour {
         }
         else
         {
-            lastFilename = System.Linq.Enumerable.Max(filesInDir, f => { int n; return int.TryParse(f.Name.Replace(".txt", string.Empty), out n) ? n : -1; }).ToString();
+            int highest = -1;
+            foreach (FileInfo fi in filesInDir)
+            {
+                int n;
+                if (int.TryParse(fi.Name.Replace(".txt", string.Empty), out n) && n > highest)
+                {
+                    highest = n;
+                    lastFilename = fi.Name;
+                }
+            }
         }
 
         lastFilename = lastFilename.Replace(".txt", string.Empty);
