@@ -205,7 +205,8 @@ public class HUD_Control : MonoBehaviour
 		OldStepPosX = NextStepPosition;
 		currentProgSegment++;
 	
-		NextStepPosition = LevMan.Dest_Positions[currentProgSegment]; 
+		if( currentProgSegment < LevMan.Dest_Positions.Count )
+			NextStepPosition = LevMan.Dest_Positions[currentProgSegment]; 
 
 	}
 	

@@ -297,7 +297,7 @@ public class GameTests
 			Assert.Contains("txt_TowerPassedCounter: 1", shown);
 			Assert.Equal("TowerLap", hud.sp_TowerLapFX.CurrentClipName);
 			Assert.True(hero.mScore > 1100f);
-			shown = s.Run("fsm HERO CurrentStones 1", "send HERO ReCalculateMultiplierBonus", "send HUD Set_SegmentBsettings", "run 1", "show");
+			shown = s.Run("fsm HERO CurrentStones 1", "send HERO ReCalculateMultiplierBonus", "send HUD Set_SegmentAsettings", "send HUD Set_SegmentBsettings", "run 1", "show");
 			Assert.Contains("+200 1 stone", shown);
 			Assert.Contains("txt_TowerPassedCounter: 2", shown);
 			// An obstacle drops the stones: the graph empties the count, then asks for the multiplier.
@@ -312,6 +312,12 @@ public class GameTests
 			Assert.True(hero.Stone_Destroy.active && !hero.Stone_1.active);
 			Assert.Contains("x1", s.Run("run 30", "show"));
 			Assert.False(hero.Stone_Destroy.active);
+			// The game's 10th and last tower pays too.
+			for (int tower = 3; tower < 10; tower++)
+				s.Run("send HUD Set_SegmentAsettings", "send HUD Set_SegmentBsettings", "run 1");
+			shown = s.Run("send HERO PlayGiveStone", "send HERO PlayGiveStone", "run 1", "send HUD Set_SegmentAsettings", "send HUD Set_SegmentBsettings", "run 1", "show");
+			Assert.Contains("+400 2 stones", shown);
+			Assert.Contains("txt_TowerPassedCounter: 10", shown);
 		}
 	}
 
