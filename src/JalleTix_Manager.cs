@@ -439,7 +439,7 @@ public class JalleTix_Manager : MonoBehaviour
         }
         FB_PopUp = (GameObject)(GameObject.Instantiate(Resources.Load("FacebookPopUp")));
         FB_PopUp.transform.parent = Camera.mainCamera.transform;
-        FB_PopUp.transform.localPosition = Vector3.forward * 0.4126697f + Vector3.right * 7007027f;
+        FB_PopUp.transform.localPosition = Vector3.forward * 0.4126697f + Vector3.right * 7.007027E-05f;
 
         if (onScore)
         {

@@ -236,7 +236,8 @@ public class ScriptMainMenu : MonoBehaviour
 			return x.value.CompareTo (yy.value);
 		});
 
-		localScores.RemoveRange (TopScoresShow, localScores.Count - TopScoresShow);
+		if (localScores.Count > TopScoresShow)
+			localScores.RemoveRange (TopScoresShow, localScores.Count - TopScoresShow);
 
 		GameObject score = (GameObject)Instantiate (ScoreItem);
 		ScoreItemRefs mScoreRefs = score.GetComponent<ScoreItemRefs> ();
@@ -251,7 +252,7 @@ public class ScriptMainMenu : MonoBehaviour
 		mList.AddItem (score);
 				
 		int count = 1;
-		foreach (JALTELIOSocialLocalScore sc in localScores) {
+		foreach (JALTELIOSocialLocalScore sc in localScores.GetRange (1, localScores.Count - 1)) {
 		
 			GameObject score2 = (GameObject)Instantiate (ScoreItem);
 			ScoreItemRefs mScoreRefs2 = score2.GetComponent<ScoreItemRefs> ();
@@ -261,10 +262,10 @@ public class ScriptMainMenu : MonoBehaviour
 				mType = true;
 			}
 		
-			mScoreRefs2.SetData (count.ToString () + " - " + sc.userID, sc.value.ToString (), mType);
+			mScoreRefs2.SetData ((count + 1).ToString () + " - " + sc.userID, sc.value.ToString (), mType);
 			if (lastScore == sc.value) {
 				mScoreRefs2.Highlight ();
-				isListID = count;
+				isListID = count + 1;
 			}
 		
 			mList.AddItem (score2);

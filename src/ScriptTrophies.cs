@@ -50,7 +50,7 @@ public class ScriptTrophies : MonoBehaviour {
 					tmpCompleteTotal++;
 				}
 	   			
-	   			if (ac.hidden==true && Completed==false) continue;
+	   			if (ac.hidden==true && Completed==false) { tmpIndex++; continue; }
 	   				
 	   				if (Completed) 
 	   				{

@@ -53,10 +53,10 @@ public class MenuTests
 			Assert.Contains("BackBtt [button]: Back", shown);
 			Assert.Contains("FacebookBtt [toggle]: ActiveF", shown);
 			string[] board = Items(shown, "ScoreList");
-			Assert.Equal(22, board.Length);
-			Assert.Equal("1 - QT 19569", board[1]);
-			Assert.Equal("2 - Ferran 17546", board[2]);
-			Assert.Equal("21 - US 578", board[21]);
+			Assert.Equal(21, board.Length);
+			Assert.Equal("1 - QT 19569", board[0]);
+			Assert.Equal("2 - Ferran 17546", board[1]);
+			Assert.Equal("21 - US 578", board[20]);
 
 			string log = s.Run("click GameCenterBtt", "click OpenFeintBtt", "run 1");
 			Assert.Contains("JALTELIOGameCenter is not supported on this platform", log);
@@ -99,10 +99,10 @@ public class MenuTests
 			s.Start("MainMenu");
 			string shown = s.Run("run 1", "show");
 			string[] board = Items(shown, "ScoreList");
-			Assert.Equal(22, board.Length);
-			Assert.Equal("2 - AVeryLongRun 18000 *", board[2]);
-			Assert.Equal("6 - AVeryLongRun 12000", board[6]);
-			Assert.Equal("21 - LONGER 987", board[21]);
+			Assert.Equal(21, board.Length);
+			Assert.Equal("2 - AVeryLongRun 18000 *", board[1]);
+			Assert.Equal("6 - AVeryLongRun 12000", board[5]);
+			Assert.Equal("21 - LONGER 987", board[20]);
 			Assert.Single(board, "3 - Ferran 17546");
 			Assert.StartsWith("ScoreList [list 0.10]", Line(shown, "ScoreList"));
 			// Every other row has its strip.
@@ -117,6 +117,8 @@ public class MenuTests
 	{
 		using (Session s = new Session("MainMenu"))
 		{
+			// The pre-login pop-up of the first start sits in front of the camera.
+			Assert.InRange(Host.Find("FacebookPopUp(Clone)").transform.localPosition.x, -1f, 1f);
 			Assert.Contains("FacebookBtt [toggle]: UnactiveF", s.Run("click FacebookBtt", "run 1", "show"));
 			Assert.Equal(0, PlayerPrefs.GetInt("JALTELIOFacebookmIsEnableByUser"));
 			Assert.Contains("FacebookBtt [toggle]: ActiveF", s.Run("click FacebookBtt", "run 1", "show"));
@@ -259,6 +261,12 @@ public class MenuTests
 			Assert.Equal("Deft  Run 120 seconds without hitting an obstacle *", trophies[4]);
 			Assert.Single(trophies, t => t.EndsWith("*"));
 			Assert.Contains("level MainMenu", s.Run("click BackBtt", "run 1", "show"));
+
+			// A hidden trophy not won yet is left out; the ones after it keep their own texts.
+			((JALTELIOSocialLocalAchievement)JalleTix_SocialSystem.Instance.ACHIEVEMENTS_NiceWalk).hidden = true;
+			trophies = Items(s.Run("load TrophiesMenu", "run 2", "show"), "TrophyList");
+			Assert.Equal(22, trophies.Length);
+			Assert.Equal("Deft  Run 120 seconds without hitting an obstacle *", trophies[3]);
 		}
 	}
 

@@ -30,7 +30,7 @@ public class SocialTests
 				PlayerPrefs.GetString("JALTELIOSocialLocalScoresIDKEYJALTELIOSocialLocal_L_Classic", string.Empty));
 
 			string menus = s.Run("load MainMenu", "run 2", "show", "load TrophiesMenu", "run 2", "show");
-			Assert.Contains("[list 0.00]: 1 - TestUserName 89898 | 1 - TestUserName 89898 | 2 - TestUserName 89898 | 3 - TestUserName 88888 | 4 - TestUserName 88888 | 5 - QT 19569", menus);
+			Assert.Contains("[list 0.00]: 1 - TestUserName 89898 | 2 - TestUserName 89898 | 3 - TestUserName 88888 | 4 - TestUserName 88888 | 5 - QT 19569", menus);
 			Assert.Contains("txt_TotalTrophies: Trophies 2 / 23", menus);
 
 			Assert.Contains("Done Load Scores form Classic: 2", s.Start("SocialTest"));
@@ -40,6 +40,8 @@ public class SocialTests
 			social.JalleTixSocialLocal.DeleteScoresInmediatly(social.LeaderboardsID_JALTELIOSocialLocal["Classic"]);
 			social.JalleTixSocialLocal.DeleteAchievementsInmediatly();
 			Assert.Contains("Done Load Scores form Classic: 0", s.Start("SocialTest"));
+			// Fewer scores than the board holds are all shown.
+			Assert.Contains("[list 0.00]: 1 - TestUserName 89898 | 2 - TestUserName 89898\n", s.Run("load MainMenu", "run 2", "show").Replace("\r", ""));
 			Assert.False(JalleTix_SocialSystem.Instance.ACHIEVEMENTS_NiceWalk.completed);
 			Assert.Contains("Trophies 0 / 23", s.Run("load TrophiesMenu", "run 2", "show"));
 		}
