@@ -357,12 +357,12 @@ public class Patterns_Editor_Control : MonoBehaviour {
                         if (name.Contains("Collider"))
                         {
                             ReAttachElement(hit.collider.transform.parent.gameObject);
-                            DeletePatternElement(hit.collider.transform.parent.gameObject);
+                            if (waitingNewClick) DeletePatternElement(hit.collider.transform.parent.gameObject);
                         }
                         else
                         {
                             ReAttachElement(hit.collider.gameObject);
-                            DeletePatternElement(hit.collider.gameObject);
+                            if (waitingNewClick) DeletePatternElement(hit.collider.gameObject);
                         }
                     }
 
@@ -501,6 +501,8 @@ public class Patterns_Editor_Control : MonoBehaviour {
         mCurrentPattern = JalleTix_Manager.Instance.DeserializeFromXML(spText_Open.text);
         UpdateGUIStates();
         LoadPattern(mCurrentPattern);
+        LevelY = DictPlatformsLevelY[FloorPlatformsList[FloorPlatformsList.Count - 1]];
+        inHole = false;
     }
     
     public void Click_Save()
@@ -534,6 +536,8 @@ public class Patterns_Editor_Control : MonoBehaviour {
         Camera.mainCamera.transform.position = new Vector3(0, -3.68f, -28.88f);
         Camera.mainCamera.GetComponent<EditorcameraControl>().automatic = true;
         CursorX = 0;
+        LevelY = 0;
+        inHole = false;
         CursorXSphere.transform.position = new Vector3(CursorX, -3.5f, 0);
         UpdateGUIStates();
     }

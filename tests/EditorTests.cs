@@ -1,8 +1,8 @@
 /*
  * Job 20: the pattern editor, driven as a level designer would. The camera sits at x 0 while
  * items are placed: screen (537.58, 141.09) is world (3, -13), (575.97, 160.29) is (5, -12),
- * (422.42, 141.09) is (-3, -13) and (480, 320) is (0, -3.68). The camera then follows the cursor,
- * or the Horizontal axis at 9 units a second.
+ * (422.42, 141.09) is (-3, -13), (480, 320) is (0, -3.68) and (518, 97) is on the first floor
+ * platform. The camera then follows the cursor, or the Horizontal axis at 9 units a second.
  */
 using System.Collections.Generic;
 using System.Globalization;
@@ -38,7 +38,7 @@ public class EditorTests
 
 			string floor = s.Run("send Editor Click_Platform0", "send Editor Click_Platform15", "send Editor Click_Platform_m15",
 				"send Editor Click_Hole", "send Editor Click_Platform0_Sand", "send Editor Click_WaterPit",
-				"send Editor Click_SpikeDownPlatform", "send Editor Click_Platform0", "pos CursorXSphere", "send Editor Click_Save");
+				"send Editor Click_SpikeDownPlatform", "send Editor Click_Platform0", "mouse 518 97", "run 1", "pos CursorXSphere", "send Editor Click_Save");
 			Assert.Contains("CursorXSphere: (32.00, -3.50, 0.00)", floor);
 			Assert.Equal(32f, JalleTix_Manager.Instance.DeserializeFromXML("00").TotalWidth);
 
@@ -79,6 +79,14 @@ public class EditorTests
 			Assert.Contains(", -3.68, -0.15)", placed);
 			Assert.Equal("Thunder_2_Trigger Platform_0", Types(JalleTix_Manager.Instance.DeserializeFromXML("Draft")));
 			Assert.Contains("txt_CurrentID: ID: 00", s.Run("send Editor Click_New", "show"));
+
+			// A new or opened pattern goes on from its own floor: the level and the hole of the last one do not carry over.
+			s.Run("send Editor Click_Platform15", "send Editor Click_Hole", "send Editor Click_New", "send Editor Click_Platform0", "send Editor Click_Save");
+			cPattern fresh = JalleTix_Manager.Instance.DeserializeFromXML("00");
+			Assert.Equal("Platform_0", Types(fresh));
+			Assert.Equal(-15.3699f, fresh.PatternElements[0].LocalPosition.y, 3);
+			s.Run("send Editor Click_Platform15", "type txt_Open Draft", "send Editor Click_Open", "send Editor Click_Platform0", "send Editor Click_Save");
+			Assert.Equal(0, JalleTix_Manager.Instance.DeserializeFromXML("Draft").PatternElements[2].mLevelY);
 		}
 	}
 }
