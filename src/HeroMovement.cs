@@ -516,9 +516,9 @@ public class HeroMovement : MonoBehaviour
 		if(!canControl || JalleTix_Manager.Instance.ShowPauseMenu){
 			snd_Run.Stop();
 		}
-		// The block below starts the run loop whenever the 2-second delay has passed, the hero is
-		// in no jump and sound effects are on, and stops it otherwise.
-		if(DidInitSNDRUN){
+		// Otherwise the block below starts the run loop whenever the 2-second delay has passed, the
+		// hero is in no jump and sound effects are on, and stops it otherwise.
+		else if(DidInitSNDRUN){
 			if(!IsJumping() && !IsDoubleJumping()){
 				if(!snd_Run.isPlaying && JalleTix_Manager.Instance.SndFXEnabled){
 					snd_Run.Play();

@@ -119,7 +119,7 @@ public class ScrollBackground_Manager : MonoBehaviour
       }
       i++;
     }
-    Backgrounds.RemoveRange(0, i - 1);
+    Backgrounds.RemoveRange(0, i);
   }
 
   public void Active()

@@ -165,9 +165,12 @@ public class EffectsTests
 	{
 		using (Session s = new Session("MainGameLoop"))
 		{
-			string shown = s.Run("send BGProgress AddBackground_Gravel", "send BGProgress AddBackground_Desert", "send BGProgress AddBackground_Tower",
+			string shown = s.Run("send BGProgress FillNext", "send BGProgress AddBackground_Gravel", "send BGProgress AddBackground_Desert", "send BGProgress AddBackground_Tower",
 				"send BGProgress AddBackground_Desert_Gravel", "send BGProgress AddBackground_Gravel", "send BGProgress FillNext", "show");
+			Assert.DoesNotContain("Error", shown);
 			Assert.Contains("BGList [list 0.00]: Gravel | Desert | Tower\n", shown.Replace("\r", ""));
+			// The next fill goes on from the last one shown.
+			Assert.Contains("BGList [list 0.00]: Tower | Desert_Gravel | Gravel\n", s.Run("send BGProgress FillNext", "show").Replace("\r", ""));
 
 			Host.Find("BGProgress/BGSlider").GetComponent<UISlider>().Value = 0.4f;
 			Assert.Contains("BGList [list 0.00]", s.Run("run 1", "show"));
@@ -213,7 +216,9 @@ public class EffectsTests
 				owner.StartState.Add(play);
 				PlayMakerFSM tint = sprite.gameObject.AddComponent<PlayMakerFSM>();
 				tint.StartState.Add(new PM_TK2D_SetColor { gameObject = new FsmOwnerDefault(), mColor = new FsmColor { Value = Color.red }, EveryFrame = new FsmBool { Value = true } });
-				Add<PlayMakerFSM>("Empty", null).StartState.Add(new PM_SM2_PlayAnim { gameObject = new FsmOwnerDefault(), AnimName = "Wave" });
+				PlayMakerFSM empty = Add<PlayMakerFSM>("Empty", null);
+				empty.StartState.Add(new PM_SM2_PlayAnim { gameObject = new FsmOwnerDefault(), AnimName = "Wave" });
+				empty.StartState.Add(new PM_TK2D_SetColor { gameObject = new FsmOwnerDefault(), mColor = new FsmColor { Value = Color.red }, EveryFrame = new FsmBool { Value = true } });
 			});
 			string log = s.Run("run 1");
 			Assert.Equal("Wave", sprite.CurrentClipName);
@@ -221,6 +226,7 @@ public class EffectsTests
 			s.Run("run 1");
 			Assert.Equal(Color.red.ToString(), sprite.color.ToString());
 			Assert.Contains("TK2D animated sprite does not exist.", log);
+			Assert.DoesNotContain("Error", log + s.Run("run 2"));
 		}
 	}
 }

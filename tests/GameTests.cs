@@ -450,6 +450,7 @@ public class GameTests
 			Assert.Contains("timeScale 0", shown);
 			Assert.Equal(Pos(s, "Main Camera"), Pos(s, "ButtonsRoot"));
 			Assert.Contains("GameMusic [sound]: silent", shown);
+			Assert.Contains("snd_Run [sound]: silent", shown);
 			// No jump while paused; the hero stands still.
 			Vector3 hero = Pos(s, "HERO");
 			s.Run("key Space", "run 30");
@@ -458,7 +459,9 @@ public class GameTests
 			Assert.Contains("timeScale 0.5", shown);
 			Assert.Contains("GameMusic [sound]: playing", shown);
 			Assert.Contains("timeScale 0.5", s.Run("run 33", "show"));
-			Assert.Contains("timeScale 1", s.Run("run 4", "show"));
+			shown = s.Run("run 4", "show");
+			Assert.Contains("timeScale 1", shown);
+			Assert.Contains("snd_Run [sound]: playing", shown);
 			s.Run("key Space");
 			Assert.True(Peak(s, 20) > Ground + 0.8f);
 			// Losing focus pauses too; Exit goes to the main menu.

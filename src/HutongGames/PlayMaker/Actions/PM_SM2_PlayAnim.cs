@@ -74,7 +74,8 @@ namespace HutongGames.PlayMaker.Actions
 
     void Do()
     {
-      sprite.color = mColor.Value;
+      if (sprite)
+        sprite.color = mColor.Value;
     }
 
     public override void OnUpdate()
