@@ -592,7 +592,7 @@ public class HeroControl : MonoBehaviour {
 			CamControl.SprintOffset = SprintLevel*-1;
 		}
 		if(SprintLevel > 0){
-			StartCoroutine(TimeToDownSprint());	
+			StartCoroutine("TimeToDownSprint");	
 		}
 	}
 	

@@ -39,7 +39,7 @@ public class JALTELIOOpenFeintPlatform : ISocialPlatform
 		int id = -1;
 		string secretAchievementID =   JalleTix_SocialSystem.Instance.AchievementsID_OpenFeint[achievementID];
 		
-		int.TryParse(secretAchievementID,out id);
+		if(!int.TryParse(secretAchievementID,out id)) id = -1;
 		
 		if(id == -1)
 		{

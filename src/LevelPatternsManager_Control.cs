@@ -856,7 +856,7 @@ public class LevelPatternsManager_Control : MonoBehaviour {
 									
 									isTsunamiUsed = true;
 								}
-								else if(r == 0) // Meteor
+								else // Meteor
 								{
 									if(ByLevel_GPMeteor_Pattern[i].Count > 0)
 									{
