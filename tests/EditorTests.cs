@@ -80,7 +80,8 @@ public class EditorTests
 			Assert.Equal("Thunder_2_Trigger Platform_0", Types(JalleTix_Manager.Instance.DeserializeFromXML("Draft")));
 			Assert.Contains("txt_CurrentID: ID: 00", s.Run("send Editor Click_New", "show"));
 
-			// A new or opened pattern goes on from its own floor: the level and the hole of the last one do not carry over.
+			// A new or opened pattern goes on from its own floor: the level and the hole of the last
+			// one do not carry over.
 			s.Run("send Editor Click_Platform15", "send Editor Click_Hole", "send Editor Click_New", "send Editor Click_Platform0", "send Editor Click_Save");
 			cPattern fresh = JalleTix_Manager.Instance.DeserializeFromXML("00");
 			Assert.Equal("Platform_0", Types(fresh));
