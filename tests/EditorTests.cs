@@ -1,5 +1,5 @@
 /*
- * Job 20: the pattern editor, driven as a level designer would. The camera sits at x 0 while
+ * The pattern editor, driven as a level designer would. The camera sits at x 0 while
  * items are placed: screen (537.58, 141.09) is world (3, -13), (575.97, 160.29) is (5, -12),
  * (422.42, 141.09) is (-3, -13), (480, 320) is (0, -3.68) and (518, 97) is on the first floor
  * platform. The camera then follows the cursor, or the Horizontal axis at 9 units a second.

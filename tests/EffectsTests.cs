@@ -1,5 +1,5 @@
 /*
- * Job 24: the small behaviours on the objects of the host's scenes; their other branches on
+ * The small behaviours on the objects of the host's scenes; their other branches on
  * objects built the way a scene is (EngineHost.Build: fields set before Awake).
  */
 using System;

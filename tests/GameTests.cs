@@ -1,5 +1,5 @@
 /*
- * Jobs 11 to 19: a game from the loading screen to the score pop-up and the editor's test runs,
+ * A game from the loading screen to the score pop-up and the editor's test runs,
  * played through the host; then the rules they rest on (level layout, jump buffer, one-way
  * platform, score formula, bonus choice, hit clock, stored name). The scene's graphs are played
  * by send and fsm. The tutorial tip freezes the hero from 5 s to 8 s of every game.
@@ -74,7 +74,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job11_LoadingScreenLoadsTheGame()
+	public void LoadingScreenLoadsTheGame()
 	{
 		using (Session s = new Session("MainMenu"))
 		{
@@ -85,7 +85,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job12_PatternsArePlacedAheadOfTheHeroAndTheBackgroundsFollow()
+	public void PatternsArePlacedAheadOfTheHeroAndTheBackgroundsFollow()
 	{
 		using (Session s = new Session("MainGameLoop"))
 		{
@@ -167,7 +167,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job13_HeroRunsAtTheLevelSpeedJumpsAndDoubleJumps()
+	public void HeroRunsAtTheLevelSpeedJumpsAndDoubleJumps()
 	{
 		using (Session s = new Session("MainGameLoop"))
 		{
@@ -271,7 +271,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job14_StonesSetTheMultiplierAndTheTowerPaysForThem()
+	public void StonesSetTheMultiplierAndTheTowerPaysForThem()
 	{
 		using (Session s = new Session("MainGameLoop"))
 		{
@@ -360,7 +360,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job15_TutorialSignsInTheFirstTwoClassicGamesAndATipThatFreezesTheHero()
+	public void TutorialSignsInTheFirstTwoClassicGamesAndATipThatFreezesTheHero()
 	{
 		string[] signs =
 		{
@@ -395,7 +395,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job16_TwoMinutesWithoutAHitUnlockDeftOnceAndTheNextMessageWaitsItsTurn()
+	public void TwoMinutesWithoutAHitUnlockDeftOnceAndTheNextMessageWaitsItsTurn()
 	{
 		using (Session s = new Session("MainMenu"))
 		{
@@ -438,7 +438,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job17_EscapePausesAndResumeGivesControlBackAtHalfSpeedFirst()
+	public void EscapePausesAndResumeGivesControlBackAtHalfSpeedFirst()
 	{
 		using (Session s = new Session("MainGameLoop"))
 		{
@@ -472,7 +472,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job18_ScorePopUpStoresTheGameAndPostsTheNamedScore()
+	public void ScorePopUpStoresTheGameAndPostsTheNamedScore()
 	{
 		using (Session s = new Session("MainGameLoop"))
 		{
@@ -521,7 +521,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job19_EditorTestLevelBuildsThatLevelAloneAndTellsTheGraph()
+	public void EditorTestLevelBuildsThatLevelAloneAndTellsTheGraph()
 	{
 		using (Session s = new Session("PatternsEditor"))
 		{

@@ -1,5 +1,5 @@
 /*
- * Jobs 1 to 10: the start screen, the menus and the settings, played through the host's scenes;
+ * The start screen, the menus and the settings, played through the host's scenes;
  * then the rules they rest on (the board seeded once, the toggles' states, clamped volumes).
  */
 using System;

@@ -1,5 +1,5 @@
 /*
- * Jobs 21 to 23: the local scores and achievements, the other platforms and the social test
+ * The local scores and achievements, the other platforms and the social test
  * screen. Its GUI buttons are pressed with the mouse (GUI rects count y from the top of the
  * 640-high screen): GC LEADERBOARD at (50, 590), OF DASHBOARD (200, 590), ALL TEST (50, 490),
  * FB Friend Scores (200, 490), FB Share (200, 290).
