@@ -185,7 +185,7 @@ public class HUD_Control : MonoBehaviour
 		pHeroControl.GoFromAtoB = false;
 		JalleTix_Manager.Instance.GoFromAtoB = false;
 		
-		pHeroControl.AddScoreBonusTower((pHeroControl.numOfCurrentStones));
+		pHeroControl.AddScoreBonusTower(pHeroControl.numOfCurrentStones);
 	}
 	
 	public void Set_SegmentABsettings()
@@ -222,11 +222,9 @@ public class HUD_Control : MonoBehaviour
 	public void StoneFragmentUpdateStates()
 	{
 		
-		int numStones = 0;
-		numStones = pFSM.FsmVariables.GetFsmInt("CurrentStones").Value; 
+		int numStones = pFSM.FsmVariables.GetFsmInt("CurrentStones").Value; 
 		
-		int numFragments = 0;
-		numFragments = pFSM.FsmVariables.GetFsmInt("CurrentStoneFragments").Value;
+		int numFragments = pFSM.FsmVariables.GetFsmInt("CurrentStoneFragments").Value;
 		
 		if(numStones == 3)
 		{
@@ -479,8 +477,7 @@ public class HUD_Control : MonoBehaviour
 	}
 	public void ShowScoreRecieveFX(int scoreAdded,string additionalText)
 	{
-		string fxString = string.Empty;
-		fxString = "+"+scoreAdded.ToString()+" "+additionalText;
+		string fxString = "+"+scoreAdded.ToString()+" "+additionalText;
 		
 	 	GameObject starFX = (GameObject) Instantiate(ScoreAddedTextFX);
         starFX.transform.parent = Camera.mainCamera.transform;
@@ -562,8 +559,8 @@ public class HUD_Control : MonoBehaviour
 			ScoreSigncontrol script = pop.GetComponentInChildren<ScoreSigncontrol>();
 			script.mText.Text = JalleTix_Manager.Instance.Localization.GetText(tutoID);
 			
-			tk2dSprite tuto_003_img = pop.GetComponentInChildren<tk2dSprite>(); 
-			tuto_003_img.spriteId = tuto_003_img.GetSpriteIdByName(tutoID);
+			tk2dSprite tutoImg = pop.GetComponentInChildren<tk2dSprite>(); 
+			tutoImg.spriteId = tutoImg.GetSpriteIdByName(tutoID);
 		}
 	}
 	
@@ -592,8 +589,8 @@ public class HUD_Control : MonoBehaviour
 				script.TapLabel2.enabled = true;
 			}
 			
-			tk2dSprite tuto_003_img = pop.GetComponentInChildren<tk2dSprite>(); 
-			tuto_003_img.spriteId = tuto_003_img.GetSpriteIdByName(tutoID);
+			tk2dSprite tutoImg = pop.GetComponentInChildren<tk2dSprite>(); 
+			tutoImg.spriteId = tutoImg.GetSpriteIdByName(tutoID);
 			
 		}
 	}
@@ -609,16 +606,16 @@ public class HUD_Control : MonoBehaviour
 			PlayerPrefs.SetString("NameRegistered",txt_NameRegistered.Text);
 		}
 		
-		string	xText = PlayerPrefs.GetString("NameRegistered",string.Empty);
-		Debug.Log("Llega a regiatart: "+xText);
+		string	registeredName = PlayerPrefs.GetString("NameRegistered",string.Empty);
+		Debug.Log("Llega a regiatart: "+registeredName);
 		
 		// Add String TO Leaderboard
-		JALTELIOSocialLocalLocalUser localXORuser = new JALTELIOSocialLocalLocalUser();
-		localXORuser.userName = xText;
-		localXORuser.id = xText;
-		JalleTix_SocialSystem.Instance.JalleTixSocialLocal.localUser = localXORuser;
+		JALTELIOSocialLocalLocalUser localUser = new JALTELIOSocialLocalLocalUser();
+		localUser.userName = registeredName;
+		localUser.id = registeredName;
+		JalleTix_SocialSystem.Instance.JalleTixSocialLocal.localUser = localUser;
 		
-		if( (int)JalleTix_Manager.Instance.CurrentGameMode == (int)JalleTix_Manager.GameModes.Classic )
+		if( JalleTix_Manager.Instance.CurrentGameMode == JalleTix_Manager.GameModes.Classic )
 		{
 			JalleTix_SocialSystem.Instance.ReportScoreToAll(scoreReached,JalleTix_SocialSystem.Instance.LEADERSBOARD_CLASSIC);
 		}

@@ -203,8 +203,8 @@ public class JalleTix_Manager : MonoBehaviour
                 if (mInstance == null)
                 {
                     // Need to create a new GameObject to attach the singleton to
-                    GameObject newlevel = (GameObject)Instantiate(Resources.Load("JalleTixManager_Prefab"));
-                    mInstance = newlevel.GetComponent<JalleTix_Manager>();
+                    GameObject managerObject = (GameObject)Instantiate(Resources.Load("JalleTixManager_Prefab"));
+                    mInstance = managerObject.GetComponent<JalleTix_Manager>();
                 }
             }
             // Return the instance
@@ -289,13 +289,13 @@ public class JalleTix_Manager : MonoBehaviour
         }
 
         //sID tiene que tener asginado un ID valido
-        string newID = GetSaveDirectory() + sID + ".txt"; 
+        string filePath = GetSaveDirectory() + sID + ".txt"; 
         
 
-        Debug.Log("Intentando serializar: " + newID);
+        Debug.Log("Intentando serializar: " + filePath);
 
         XmlSerializer serializer = new XmlSerializer(typeof(cPattern));
-        TextWriter tw = new StreamWriter(newID);
+        TextWriter tw = new StreamWriter(filePath);
         serializer.Serialize(tw, mPattern);
         tw.Close();
     }
@@ -332,9 +332,7 @@ public class JalleTix_Manager : MonoBehaviour
             sID = "0" + sID;
         }
 
-        cPattern cPtr;
-        TextAsset txtAsset;
-        txtAsset = Resources.Load(sID) as TextAsset;
+        TextAsset txtAsset = Resources.Load(sID) as TextAsset;
         if (txtAsset == null) // No existe el pattern en resources?
         {
             return (null);
@@ -342,7 +340,7 @@ public class JalleTix_Manager : MonoBehaviour
 
         XmlSerializer serializer = new XmlSerializer(typeof(cPattern));
         TextReader tr = new StringReader(txtAsset.text);
-        cPtr = (cPattern)serializer.Deserialize(tr);
+        cPattern cPtr = (cPattern)serializer.Deserialize(tr);
         if (cPtr == null)
         {
             Debug.LogError("Pattern ID from Resources: " + sID + " could not be deserialized.");
@@ -375,11 +373,11 @@ public class JalleTix_Manager : MonoBehaviour
     }
 
     //Funcion para ejecutar logro, sounido y mostrar mensaje
-    public void WinAchievement(IAchievement child, string msn)
+    public void WinAchievement(IAchievement achievement, string msn)
     {
-        JalleTix_SocialSystem.Instance.ReportAchievementToAll(child);
+        JalleTix_SocialSystem.Instance.ReportAchievementToAll(achievement);
         ShowAchievementMessage(msn);
-        Debug.Log("ALCANZADO LOGRO: " + child + " ");
+        Debug.Log("ALCANZADO LOGRO: " + achievement + " ");
     }
 
     public bool HasBeenUsedAllKindBonus()
@@ -437,7 +435,7 @@ public class JalleTix_Manager : MonoBehaviour
         {
             Destroy(FB_PopUp);
         }
-        FB_PopUp = (GameObject)(GameObject.Instantiate(Resources.Load("FacebookPopUp")));
+        FB_PopUp = (GameObject)GameObject.Instantiate(Resources.Load("FacebookPopUp"));
         FB_PopUp.transform.parent = Camera.mainCamera.transform;
         FB_PopUp.transform.localPosition = Vector3.forward * 0.4126697f + Vector3.right * 7.007027E-05f;
 
@@ -448,11 +446,11 @@ public class JalleTix_Manager : MonoBehaviour
 
         }
 
-        UIButton mBtt = (UIButton)FB_PopUp.transform.FindChild("BuyBtt").GetComponent<UIButton>();
+        UIButton mBtt = FB_PopUp.transform.FindChild("BuyBtt").GetComponent<UIButton>();
         mBtt.scriptWithMethodToInvoke = this;
         mBtt.methodToInvoke = "FBPOP_Connect";
 
-        UIButton backBtt = (UIButton)FB_PopUp.transform.FindChild("BackBtt").GetComponent<UIButton>();
+        UIButton backBtt = FB_PopUp.transform.FindChild("BackBtt").GetComponent<UIButton>();
         backBtt.scriptWithMethodToInvoke = this;
         backBtt.methodToInvoke = "FBPOP_Back";
 

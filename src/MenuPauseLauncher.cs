@@ -3,7 +3,7 @@ using UnityEngine;
 public class MenuPauseLauncher : MonoBehaviour
 {
     public GameObject Fader;
-    public UnityEngine.Transform ButtonsRoot;
+    public Transform ButtonsRoot;
 
     public JALTELIOAudioPlayOnAwake MusicBG;
     bool isactivated;

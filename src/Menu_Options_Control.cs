@@ -96,7 +96,7 @@ public class Menu_Options_Control : MonoBehaviour
 
     public void ButtonsLineLeft()
     {
-        if (currentOverButton <= (0x02) && currentOverButton >= 0)
+        if (currentOverButton <= 2 && currentOverButton >= 0)
         {
             JalleTix_Manager.Instance.DoUIButton_Click(ArrowButtons[currentOverButton * 2]); // Estoy asumiendo un índice mod 2 para Back y mod 1 para forward... pero no hay ningun control en define_content
         }
@@ -105,7 +105,7 @@ public class Menu_Options_Control : MonoBehaviour
 
     public void ButtonsLineRight()
     {
-        if (currentOverButton <= (0x02) && currentOverButton >= 0)
+        if (currentOverButton <= 2 && currentOverButton >= 0)
         {
             JalleTix_Manager.Instance.DoUIButton_Click(ArrowButtons[currentOverButton * 2 + 1]); // Estoy asumiendo un índice mod 2 para Back y mod 1 para forward... pero no hay ningun control en define_content
         }

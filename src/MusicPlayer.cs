@@ -8,11 +8,6 @@ using UnityEngine;
 internal class MusicPlayer : MonoBehaviour
 {
 	
-	public MusicPlayer()
-	{
-		
-	}
-	
 	private static MusicPlayer instance = null;
 	public static MusicPlayer Instance
 	{
@@ -76,7 +71,7 @@ internal class MusicPlayer : MonoBehaviour
 		Instance.audio.Pause();
 	}
 	
-	public void ReactivateMusic(string msd)
+	public void ReactivateMusic(string message)
 	{
 		if (JalleTix_Manager.Instance.MusicEnabled)
 		{

@@ -8,11 +8,11 @@ public class ScoreItemRefs : MonoBehaviour
 	
 	public Renderer Strip;
 	
-	public void SetData (string num, string score, bool mtype)
+	public void SetData (string num, string score, bool hideStrip)
 	{
 		NumName.Text = num;
 		Score.Text = score;
-		if (mtype) {
+		if (hideStrip) {
 			Strip.enabled = false;
 		}
 	}

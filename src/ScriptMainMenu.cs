@@ -226,14 +226,14 @@ public class ScriptMainMenu : MonoBehaviour
 		int TopScoresShow = 21;
 
 		int lastScore = -1;
-		int isListID = -1;
+		int listID = -1;
 
 		if (PlayerPrefs.HasKey ("mLastScore")) {
 			lastScore = PlayerPrefs.GetInt ("mLastScore");
 		}
 
-		localScores.Sort (delegate(JALTELIOSocialLocalScore yy, JALTELIOSocialLocalScore x) {
-			return x.value.CompareTo (yy.value);
+		localScores.Sort (delegate(JALTELIOSocialLocalScore y, JALTELIOSocialLocalScore x) {
+			return x.value.CompareTo (y.value);
 		});
 
 		if (localScores.Count > TopScoresShow)
@@ -246,7 +246,7 @@ public class ScriptMainMenu : MonoBehaviour
 
 		if (lastScore == localScores [0].value) {
 			mScoreRefs.Highlight ();
-			isListID = 1;
+			listID = 1;
 		}
 
 		mList.AddItem (score);
@@ -256,16 +256,16 @@ public class ScriptMainMenu : MonoBehaviour
 		
 			GameObject score2 = (GameObject)Instantiate (ScoreItem);
 			ScoreItemRefs mScoreRefs2 = score2.GetComponent<ScoreItemRefs> ();
-			bool mType = false;
+			bool hideStrip = false;
 		
 			if (count % 2 == 0) {
-				mType = true;
+				hideStrip = true;
 			}
 		
-			mScoreRefs2.SetData ((count + 1).ToString () + " - " + sc.userID, sc.value.ToString (), mType);
+			mScoreRefs2.SetData ((count + 1).ToString () + " - " + sc.userID, sc.value.ToString (), hideStrip);
 			if (lastScore == sc.value) {
 				mScoreRefs2.Highlight ();
-				isListID = count + 1;
+				listID = count + 1;
 			}
 		
 			mList.AddItem (score2);
@@ -273,10 +273,10 @@ public class ScriptMainMenu : MonoBehaviour
 		}
 		
 		
-		if (isListID != -1) {
-			float dbpos1 = isListID/(float)TopScoresShow;	
-			Debug.Log("lsListID "+isListID+" d "+TopScoresShow+"="+dbpos1);
-			mList.ScrollListTo(dbpos1);
+		if (listID != -1) {
+			float scrollPos = listID/(float)TopScoresShow;	
+			Debug.Log("lsListID "+listID+" d "+TopScoresShow+"="+scrollPos);
+			mList.ScrollListTo(scrollPos);
 		}
 
 		

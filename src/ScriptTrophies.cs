@@ -71,7 +71,7 @@ public class ScriptTrophies : MonoBehaviour {
 	   					tmpNumber=prefix;
 	   				}
 	   				
-	   				tmpNumber+=((tmpIndex+1)).ToString();
+	   				tmpNumber+=(tmpIndex+1).ToString();
 	   				
 	   				S.Text=JalleTix_Manager.Instance.Localization.GetText("TrophyTitle"+tmpNumber)+"\n\n"+JalleTix_Manager.Instance.Localization.GetText("TrophyDescription"+tmpNumber);
 	   				
@@ -101,9 +101,9 @@ public class ScriptTrophies : MonoBehaviour {
 		{
 				string value="0h:0m";
 				Debug.Log("Secopd: "+seconds);
-				int hr = (seconds)/3600;
-				int rem = (seconds)%3600;
-				int mn = (rem)/60;
+				int hr = seconds/3600;
+				int rem = seconds%3600;
+				int mn = rem/60;
 				string prefix=string.Empty;
 				if (mn<10) prefix="0";
 				value=hr.ToString()+"h:"+prefix+mn.ToString()+"m";

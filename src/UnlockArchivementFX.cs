@@ -1,5 +1,5 @@
 /*
- * Slides an achievement pop-up in from 10 units below its local spot and back out again. A shared
+ * Slides an achievement pop-up in from local height -10 to its spot and back out again. A shared
  * manager flag tells it whether another pop-up is already showing.
  */
 using UnityEngine;
