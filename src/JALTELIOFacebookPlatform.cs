@@ -105,9 +105,8 @@ public class JALTELIOFacebookPlatform : ISocialPlatform
     public void ReportProgress(string achievementID, double progress, Action<bool> callback)
     {
 		string secretAchievementID =   JalleTix_SocialSystem.Instance.AchievementsID_Facebook[achievementID];
-		string achievement =secretAchievementID;
 		
-		PostToWall(achievement);
+		PostToWall(secretAchievementID);
 		
     }
 
@@ -344,9 +343,7 @@ public class JALTELIOFacebookPlatform : ISocialPlatform
 
     public bool isLoggedIn ()
 	{
-        bool status = false;
-        
-        return status ;
+        return false;
 	}
     
     ///event
@@ -412,7 +409,7 @@ public class JALTELIOFacebookPlatform : ISocialPlatform
 				return;
 			}
 			
-			System.Collections.ArrayList dataArray = (System.Collections.ArrayList)(mresult)["data"];
+			System.Collections.ArrayList dataArray = (System.Collections.ArrayList)mresult["data"];
 			
 			if(dataArray==null)
 			{
@@ -450,9 +447,7 @@ public class JALTELIOFacebookPlatform : ISocialPlatform
 					if(entry.Key.ToString()=="score")
 					{
 					
-						int resultScore=-1;
-						int.TryParse(entry.Value.ToString(),out resultScore);
-						userScore= resultScore;
+						int.TryParse(entry.Value.ToString(),out userScore);
 					}
 					
 					if(entry.Value.GetType()==typeof(System.Collections.Hashtable))//is user data

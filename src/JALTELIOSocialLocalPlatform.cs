@@ -31,7 +31,7 @@ public class JALTELIOSocialLocalPlatform : ISocialPlatform
 
 		string nameAchievement = JalleTix_SocialSystem.Instance.AchievementsID_JALTELIOSocialLocal[achievementID];
 		
-		int countPoints = PlayerPrefs.GetInt(PlatformName + Achievement_ID_KEY + nameAchievement, (int) 0);
+		int countPoints = PlayerPrefs.GetInt(PlatformName + Achievement_ID_KEY + nameAchievement, 0);
 		
 		countPoints += (int) progress;
 		
@@ -70,7 +70,7 @@ public class JALTELIOSocialLocalPlatform : ISocialPlatform
 		foreach (IAchievement achievement in JalleTix_SocialSystem.Instance.mAchievementsList) {
 			
 			achievement.percentCompleted = PlayerPrefs.GetInt(PlatformName + Achievement_ID_KEY +  
-				                                                  JalleTix_SocialSystem.Instance.AchievementsID_JALTELIOSocialLocal[achievement.id], (int) 0);
+				                                                  JalleTix_SocialSystem.Instance.AchievementsID_JALTELIOSocialLocal[achievement.id], 0);
 
 			achievement.ReportProgress(
 				delegate(bool result) 
@@ -141,7 +141,7 @@ public class JALTELIOSocialLocalPlatform : ISocialPlatform
 	
 	public void Authenticate(ILocalUser user, Action<bool> callback){
 		
-		mIsEnableByUser = PlayerPrefs.GetInt(PlatformName + "mIsEnableByUser", (int) 0) == 1 ? true : false;
+		mIsEnableByUser = PlayerPrefs.GetInt(PlatformName + "mIsEnableByUser", 0) == 1 ? true : false;
 		
 		Debug.Log (PlatformName + " is EnableByUser: " + mIsEnableByUser);
 

@@ -19,7 +19,7 @@ public class JalleTix_SocialSystem : UnityEngine.MonoBehaviour
 	public static string	OpenFeint_APP_NAME 				= 	"Babel Running";
 	/// <summary>
 	/// The OpenFeint settings are public statics, so other code can read them without an instance
-	/// and before Awake has run; no method shown in this class reads them.
+	/// and before Awake has run; no method in this class reads them.
 	/// </summary>
 	public static string	OpenFeint_APP_CLIENT_ID 		= 	"YOUR_OPENFEINT_CLIENT_ID";
 	public static string	OpenFeint_APP_KEY 				= 	"YOUR_OPENFEINT_APP_KEY";
@@ -30,7 +30,7 @@ public class JalleTix_SocialSystem : UnityEngine.MonoBehaviour
 	//Facebook
 	public static string	Facebook_APP_ID		 			= 	"YOUR_FACEBOOK_APP_ID";
     /// <summary>
-    /// The Facebook settings are also static, and no method shown in this class reads them.
+    /// The Facebook settings are also static, and no method in this class reads them.
     /// </summary>
     public static string 	Facebook_APP_SECRET				=	"YOUR_FACEBOOK_APP_SECRET";
 
