@@ -158,13 +158,13 @@ public class DunesBackgroundMan : MonoBehaviour {
 		InfoDunes.Add (idST);
 	}
 	
-	private void InstantiateDune(int idST) {
+	private void InstantiateDune(int index) {
 		
 		GameObject temp = (GameObject)Instantiate (Dune, transform.position + (Vector3.right*lastPos), Quaternion.identity);
 		
 		lastPos += DunesWidth;
 		
-		temp.GetComponent<tk2dSprite>().spriteId = InfoDunes[idST];
+		temp.GetComponent<tk2dSprite>().spriteId = InfoDunes[index];
 		
 		temp.transform.parent = transform;
 		

@@ -99,8 +99,6 @@ public class HeroControl : MonoBehaviour {
 		lastHitTime = 0;
 		layerShadowMask =1<<11;
 		lastYShadow = 0;
-		
-		layerShadowMask = 1 << 11;
 		FirstGravelPitArrive = false;
 		
 		JalleTix_Manager.Instance.Statistics_DoubleJumpAllTimeCount = PlayerPrefs.GetInt("DoubleJumpAllTimeCount",0);
@@ -187,8 +185,6 @@ public class HeroControl : MonoBehaviour {
 		numOfCurrentStones = 0;
 		SetSpeedStage(0);
 
-		mTrans = transform;
-
 		SprintLevel = 0;
 
 		originalLp = HeroAnimSprite.transform.localPosition;
@@ -204,18 +200,18 @@ public class HeroControl : MonoBehaviour {
 			Invoke("CheckFirstPlayBonus",10);
 		}
 
-		iooi = 0;
+		testTrophyIndex = 0;
 	}
 
 
 	void TestArchievementMsn(){
 		string extra = string.Empty;
-		if(iooi < 10){
+		if(testTrophyIndex < 10){
 			extra = "0";
 		}
 
-		JalleTix_Manager.Instance.ShowAchievementMessage(JalleTix_Manager.Instance.Localization.GetText("TrophyTitle"+extra+iooi.ToString()));
-		iooi++;
+		JalleTix_Manager.Instance.ShowAchievementMessage(JalleTix_Manager.Instance.Localization.GetText("TrophyTitle"+extra+testTrophyIndex.ToString()));
+		testTrophyIndex++;
 	}
 	
 	void CheckFirstPlayBonus(){
@@ -225,7 +221,7 @@ public class HeroControl : MonoBehaviour {
 		}
 	}
 
-	int iooi;
+	int testTrophyIndex;
 	
 	// Update is called once per frame
 	void Update () {	
@@ -482,7 +478,7 @@ public class HeroControl : MonoBehaviour {
 	
 	public void RestoreSpeedFromScrollSpeedChangeBonus(){
 		HM.movement.bonusSpeed = 1;
-		SetCurrentLevel(currentLevel);;
+		SetCurrentLevel(currentLevel);
 	}
 	
 	void SetSpeed(){		
@@ -951,16 +947,12 @@ public class HeroControl : MonoBehaviour {
 	public void ActivateBonusItem(){
 		GameObject curOb = mFSM.FsmVariables.GetFsmGameObject("ColliderRandomBonus").Value;
 		
-		HeroControl.BonusItems bonusToActivate;
-		
 		if(curOb != null){
 			BonusRandomDirectlyNoHUD bran = curOb.GetComponent<BonusRandomDirectlyNoHUD>();
 			if(bran != null){
-				bonusToActivate = bran.mTypeBonus;
-				
 				PlayCollectBonusItem();
 				
-				ActivateBonus(bonusToActivate);
+				ActivateBonus(bran.mTypeBonus);
 			}else{
 				Debug.LogError("ItemGetted in HeroControl 1118 null");
 			}

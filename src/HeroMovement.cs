@@ -4,15 +4,15 @@
  * a buffered jump press into a jump, adds moving-platform motion and moves the controller. Jump
  * presses only stamp jump.lastButtonTime, so DoJump, DoDoubleJumpSpring and touch handling all
  * feed the one buffer that ApplyJumping consumes. SendMessage links the phases: ApplyJumping sends
- * DidJump, and landing detection sends DidLand or DidLandByDoubleJump, which reset flags, sounds
- * and sprite clips. The resulting velocity is published to the shared manager, where one-way
+ * DidJump, and landing detection sends DidLand or DidLandByDoubleJump, which play the landing sound
+ * and the run clip. The resulting velocity is published to the shared manager, where one-way
  * platforms read it.
  */
 using UnityEngine;
 
 // Require a character controller to be attached to the same game object
-[@RequireComponent(typeof(CharacterController))]
-[@AddComponentMenu("COOLDUDE/Platformer")]
+[RequireComponent(typeof(CharacterController))]
+[AddComponentMenu("COOLDUDE/Platformer")]
 public class HeroMovement : MonoBehaviour 
 {
 	/// <summary>
@@ -144,9 +144,7 @@ public class HeroMovement : MonoBehaviour
 	/// </summary>
 	private void UpdateSmoothedMovementDirection ()
 	{
-		float iH;
-		
-		iH = 1;
+		float iH = 1;
 		if(!canControl){
 			iH = 0;	
 		}
@@ -358,7 +356,7 @@ public class HeroMovement : MonoBehaviour
 				}
 				// The effect sprite is shown here and hidden again by
 				// AnimationCompleteDelegate_DoubleJumpFX when its clip ends.
-				mDoubleJumpFX_Sprite.renderer.enabled = true; ;
+				mDoubleJumpFX_Sprite.renderer.enabled = true;
 				mDoubleJumpFX_Sprite.animationCompleteDelegate = AnimationCompleteDelegate_DoubleJumpFX;
 				mDoubleJumpFX_Sprite.Play("DoubleJumpFX");
 			
@@ -414,7 +412,7 @@ public class HeroMovement : MonoBehaviour
 	}
 	#endregion
 	
-	#region AnimationCompleteDelegate_DoubleJump
+	#region AnimationCompleteDelegate_DoubleJumpFX
 	public void AnimationCompleteDelegate_DoubleJumpFX(tk2dAnimatedSprite sprite, int clipId)
 	{
 		sprite.renderer.enabled = false;
@@ -424,16 +422,16 @@ public class HeroMovement : MonoBehaviour
 	
 	/// <summary>
 	/// Returns take-off speed as √(k·h·g): k is 2 normally (the speed that rises h against gravity
-	/// g), 3 for springs and 3.1 with the long-jump bonus active. Normal jumps (Jtype false) use
+	/// g), 3 for springs and 3.1 with the long-jump bonus active. Normal jumps (isDoubleJump false) use
 	/// jump.height and record JumpPosY. Double jumps use doubleJumpHeight plus jump.height minus
 	/// the height already gained above JumpPosY, clamped to 0..2.7, so an earlier double jump goes
 	/// higher. Defaults: a normal jump gives √(2·1·25) ≈ 7.07; a double jump 0.4 above take-off
 	/// gives 2.1 + 0.6 = 2.7 and √135 ≈ 11.62.
 	/// </summary>
-	private float CalculateJumpVerticalSpeed ( bool Jtype)
+	private float CalculateJumpVerticalSpeed ( bool isDoubleJump)
 	{
 		float jumpHeightTemp = 0.0f;
-		if(Jtype){
+		if(isDoubleJump){
 			float dPosAbs = Mathf.Abs(mTrans.position.y - JumpPosY);
 			float dH = 0f;
 			if(mTrans.position.y > JumpPosY){

@@ -6,7 +6,7 @@ public class JalleTix_BKScroller : MonoBehaviour
   public float XMovementFactor;
   public bool isBack;
 
-  private Transform mParent;
+  private Transform mCamTrans;
   public bool MoveObj;
   public float XOffsetPos;
   public float IniXoffset;
@@ -17,7 +17,7 @@ public class JalleTix_BKScroller : MonoBehaviour
   // Use this for initialization
   void Start()
   {
-    mParent = Camera.mainCamera.transform;
+    mCamTrans = Camera.mainCamera.transform;
     mTrans = transform;
   }
 
@@ -26,12 +26,12 @@ public class JalleTix_BKScroller : MonoBehaviour
   {
     if (MoveObj)
     {
-      Vector3 temp = mTrans.position; ;
-      temp.x = XOffsetPos + mParent.position.x * XMovementFactor;
+      Vector3 temp = mTrans.position;
+      temp.x = XOffsetPos + mCamTrans.position.x * XMovementFactor;
       mTrans.position = temp;
     }
     else
-      renderer.material.mainTextureOffset = new Vector2(mParent.position.x * XMovementFactor + IniXoffset, 0);
+      renderer.material.mainTextureOffset = new Vector2(mCamTrans.position.x * XMovementFactor + IniXoffset, 0);
   }
 
   public void QueueChange()
