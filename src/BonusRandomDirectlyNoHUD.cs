@@ -40,11 +40,11 @@ public class BonusRandomDirectlyNoHUD : MonoBehaviour
     int iLimit = 0;
     do
     {
-      RandomValue = UnityEngine.Random.Range(1, 10);
+      RandomValue = UnityEngine.Random.Range((int)HeroControl.BonusItems.LongJump, (int)HeroControl.BonusItems.Count);
       if (!JalleTix_Manager.Instance.mHeroControl.UsedBonusInThisRow.Contains(RandomValue))
       {
-        if (RandomValue != 5 && RandomValue != 6 && RandomValue != 7)
-        {//Choose all but BONUS 2, 3, and 4
+        if (RandomValue != (int)HeroControl.BonusItems.BulletTime && RandomValue != (int)HeroControl.BonusItems.Quicker && RandomValue != (int)HeroControl.BonusItems.LunarGravity)
+        {//Choose all but BulletTime, Quicker and LunarGravity
           if (RandomValue != LastUsedBonus)
           {
             JalleTix_Manager.Instance.mHeroControl.UsedBonusInThisRow.Add(RandomValue);
@@ -55,9 +55,9 @@ public class BonusRandomDirectlyNoHUD : MonoBehaviour
       iLimit++;
     } while (iLimit <= 10);
 
-    if (RandomValue == 5 || RandomValue == 6 || RandomValue == 7)
+    if (RandomValue == (int)HeroControl.BonusItems.BulletTime || RandomValue == (int)HeroControl.BonusItems.Quicker || RandomValue == (int)HeroControl.BonusItems.LunarGravity)
     {
-      RandomValue = 2;
+      RandomValue = (int)HeroControl.BonusItems.Invulnerability;
     }
 
     mTypeBonus = (HeroControl.BonusItems)RandomValue;

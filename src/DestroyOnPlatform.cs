@@ -8,11 +8,6 @@ using UnityEngine;
 public class DestroyOnPlatform : MonoBehaviour
 {
 	
-	public DestroyOnPlatform ()
-	{
-		
-	}
-	
 	public enum OnPlatformAction 
 	{
 		Destroy,

@@ -11,7 +11,7 @@ public class DisableColliderByPlayerPos : MonoBehaviour {
 	private float mPosY;
 	
 	private float W;
-	private float H;
+	private float HalfWidth;
 	
 	private Collider mColl;
 	public Collider ActivateTrigger;
@@ -26,12 +26,12 @@ public class DisableColliderByPlayerPos : MonoBehaviour {
 		
 		mPosY = mTrans.position.y;
 		
-		mColl = ((Transform)GetComponent(typeof(Transform))).GetComponent<Collider>();
+		mColl = GetComponent<Collider>();
 		
 		W = mColl.bounds.size.x;
-		// H is half the collider's width: for a 4-unit-wide collider at x = 10, the hero counts as
+		// For a 4-unit-wide collider at x = 10, the hero counts as
 		// reaching it once x > 8.
-		H = W * 0.5f;
+		HalfWidth = W * 0.5f;
 		
 		if(ActivateTrigger){
 			ActivateTrigger.enabled = false;
@@ -52,7 +52,7 @@ public class DisableColliderByPlayerPos : MonoBehaviour {
 		}else{
 		
 			Vector3 playerPos = JalleTix_Manager.Instance.PlayerPos;
-			if(playerPos.x > mTrans.position.x - H ){
+			if(playerPos.x > mTrans.position.x - HalfWidth ){
 		        if(playerPos.y > mTrans.position.y + 1.3f ){
 					if(isTrap){
 						mColl.isTrigger = true;	

@@ -160,7 +160,7 @@ public class LevelPatternsManager_Control : MonoBehaviour {
 			ReadAllLibraryFromResources();
 		}
 		
-		ShowListGPPatternsIDs();
+		GenerateGPListsByLevel();
 		
 		SetupBuffer();
 		
@@ -194,7 +194,7 @@ public class LevelPatternsManager_Control : MonoBehaviour {
 		JalleTix_Manager.Instance.showGPowersIcon = false;
 	}
 	
-	private void ShowListGPPatternsIDs()
+	private void GenerateGPListsByLevel()
 	{
 		foreach(cPattern tP in AllPatternsAtLibrary)
 		{
@@ -478,11 +478,11 @@ public class LevelPatternsManager_Control : MonoBehaviour {
 		}
 
 		//Buffer created object for destroy on stop
-		GameObject wubu = Instantiate(Resources.Load(prefabName), Position, Quaternion.identity) as GameObject;
+		GameObject newObject = Instantiate(Resources.Load(prefabName), Position, Quaternion.identity) as GameObject;
 		
-		ToDelete.Add(wubu);
+		ToDelete.Add(newObject);
 		
-		return wubu.transform;
+		return newObject.transform;
 	}
 	
 	public void SetAvailable(GameObject go) {
@@ -983,9 +983,9 @@ public class LevelPatternsManager_Control : MonoBehaviour {
 	
 	public bool RandomBool()
 	{
-		int vavava = UnityEngine.Random.Range(0,2);
+		int coin = UnityEngine.Random.Range(0,2);
 		
-		if( vavava == 1)
+		if( coin == 1)
 		{
 			return true;
 		}

@@ -511,8 +511,7 @@ public class Patterns_Editor_Control : MonoBehaviour {
         SetGUIStatesToPattern();
         mCurrentPattern.PatternElements.Sort(delegate(cPatternElement x, cPatternElement y)
         {
-            Vector2 tv2 = x.LocalPosition;
-            return tv2.x.CompareTo(y.LocalPosition.x);
+            return x.LocalPosition.x.CompareTo(y.LocalPosition.x);
         });
         
         JalleTix_Manager.Instance.SerializeToXML(mCurrentPattern, mCurrentPattern.ID);
@@ -549,8 +548,7 @@ public class Patterns_Editor_Control : MonoBehaviour {
         mCurrentPattern.ID = spText_SaveAs.Text;
         mCurrentPattern.PatternElements.Sort(delegate(cPatternElement x, cPatternElement y)
         {
-            Vector2 tv2 = x.LocalPosition;
-            return tv2.x.CompareTo(y.LocalPosition.x);
+            return x.LocalPosition.x.CompareTo(y.LocalPosition.x);
         });
         JalleTix_Manager.Instance.SerializeToXML(mCurrentPattern, spText_SaveAs.text);
         spText_Open.Text = spText_SaveAs.Text;
@@ -568,11 +566,7 @@ public class Patterns_Editor_Control : MonoBehaviour {
             Debug.Log(fi.Name);
         }
         string lastFilename = "-1";
-        if (filesInDir.Length - 1 < 0)
-        {
-
-        }
-        else
+        if (filesInDir.Length > 0)
         {
             int highest = -1;
             foreach (FileInfo fi in filesInDir)
@@ -671,9 +665,8 @@ public class Patterns_Editor_Control : MonoBehaviour {
         waitingNewClick = true;
     }
 
-    private void ReAttachElement(GameObject tgo)
+    private void ReAttachElement(GameObject goHitted)
     {
-        GameObject goHitted = tgo;
         if (goHitted.transform.tag.Contains("SpikeDownPlatformBug") || goHitted.transform.tag.Contains("Trigger") || goHitted.transform.tag.Contains("Item") || goHitted.transform.tag.Contains("Icon") || goHitted.transform.tag.Contains("MovingPlatform"))
         {
 
@@ -839,8 +832,8 @@ public class Patterns_Editor_Control : MonoBehaviour {
             mf = goNewPlatform.GetComponentInChildren<MeshFilter>();
         }
 
-        float paddng = mf.mesh.bounds.size.x;
-        float TilePosition = CursorX + paddng * 0.5f;
+        float platformWidth = mf.mesh.bounds.size.x;
+        float TilePosition = CursorX + platformWidth * 0.5f;
 
         goNewPlatform.transform.localPosition = Vector3.right * (TilePosition) + Vector3.up * LevelY * LevelUpHeight + Vector3.up * LevelUpYOffset;
         if (LevelUpChange != 0)
@@ -855,7 +848,7 @@ public class Patterns_Editor_Control : MonoBehaviour {
         DictPlatformsLevelY.Add(goNewPlatform, LevelY);
         AddElement(new Vector2(goNewPlatform.transform.localPosition.x, goNewPlatform.transform.localPosition.y), eType, goNewPlatform);
 
-        CursorX = TilePosition + paddng * 0.5f;
+        CursorX = TilePosition + platformWidth * 0.5f;
 
         mCurrentPattern.TotalWidth = CursorX;
         CursorXSphere.transform.position = new Vector3(CursorX, -3.5f, 0);
@@ -865,8 +858,7 @@ public class Patterns_Editor_Control : MonoBehaviour {
     {
         foreach (cPatternElement cPE in cp.PatternElements)
         {
-            string strType = cPE.Type;
-            GameObject goElementInstantiated = Instantiate(Resources.Load(strType), new Vector3(cPE.LocalPosition.x, cPE.LocalPosition.y, 0), Quaternion.identity) as GameObject;
+            GameObject goElementInstantiated = Instantiate(Resources.Load(cPE.Type), new Vector3(cPE.LocalPosition.x, cPE.LocalPosition.y, 0), Quaternion.identity) as GameObject;
             if (cPE.Type == eType_Platform0 || cPE.Type == eType_Platform_m15 || cPE.Type == eType_Platform15 || cPE.Type == eType_Platform_0_LeftBorder || cPE.Type == eType_Platform_0_RightBorder || cPE.Type == eType_Platform_0_Sand || cPE.Type == eType_WaterPit || cPE.Type == eType_SpikeDownPlatform)
             {
                 FloorPlatformsList.Add(goElementInstantiated);
@@ -895,8 +887,8 @@ public class Patterns_Editor_Control : MonoBehaviour {
         {
             mf = lastPlatform.GetComponentInChildren<MeshFilter>();
         }
-        float paddng = mf.mesh.bounds.size.x;
-        CursorX = x0 + paddng * 0.5f;
+        float platformWidth = mf.mesh.bounds.size.x;
+        CursorX = x0 + platformWidth * 0.5f;
         CursorXSphere.transform.position = new Vector3(CursorX, -3.5f, 0);
     }
 
@@ -904,8 +896,7 @@ public class Patterns_Editor_Control : MonoBehaviour {
     {
         FloorPlatformsList.Sort(delegate(GameObject x, GameObject y)
         {
-            Vector3 tv2 = x.transform.position;
-            return tv2.x.CompareTo(y.transform.position.x);
+            return x.transform.position.x.CompareTo(y.transform.position.x);
         });
     }
     //*******************************

@@ -6,7 +6,7 @@ public class cPattern  {
 	public cPattern ()
 	{
 		IncludeInABSegment=false;
-		IncludeInABSegment=false;
+		IncludeInBASegment=false;
 		IncludeInLevel_1=false;
 		IncludeInLevel_2=false;
 		IncludeInLevel_3=false;
