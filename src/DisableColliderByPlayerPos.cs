@@ -29,8 +29,7 @@ public class DisableColliderByPlayerPos : MonoBehaviour {
 		mColl = GetComponent<Collider>();
 		
 		W = mColl.bounds.size.x;
-		// For a 4-unit-wide collider at x = 10, the hero counts as
-		// reaching it once x > 8.
+		// For a 4-unit-wide collider at x = 10, the hero counts as reaching it once x > 8.
 		HalfWidth = W * 0.5f;
 		
 		if(ActivateTrigger){
